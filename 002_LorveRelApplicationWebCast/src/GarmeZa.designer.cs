@@ -589,6 +589,8 @@ namespace LorveRel.Application.WebCast
 		
 		private System.Nullable<int> _ViewCount;
 		
+		private bool _IsDelete;
+		
 		private EntitySet<Reservation> _Reservations;
 		
 		private EntitySet<Visited> _Visiteds;
@@ -919,6 +921,24 @@ namespace LorveRel.Application.WebCast
 					this.SendPropertyChanging();
 					this._ViewCount = value;
 					this.SendPropertyChanged("ViewCount");
+				}
+			}
+		}
+		
+		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_IsDelete", DbType="Bit NOT NULL")]
+		public bool IsDelete
+		{
+			get
+			{
+				return this._IsDelete;
+			}
+			set
+			{
+				if ((this._IsDelete != value))
+				{
+					this.SendPropertyChanging();
+					this._IsDelete = value;
+					this.SendPropertyChanged("IsDelete");
 				}
 			}
 		}

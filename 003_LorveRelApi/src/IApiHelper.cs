@@ -10,6 +10,7 @@ namespace LorveRel.Api
     public interface IApiHelper
     {
         void AddTrack(string userId, Type source, int type, string[] parameters);
+        void AppendTodayTrack(string userId, Type source, int type, string[] parameters);
         UserBasicData GetUserDataById(string userId);
         string GetCurrentUserId();
         UserBasicData GetCurrentUser();
@@ -17,7 +18,6 @@ namespace LorveRel.Api
         List<UserBasicData> GetCurrentUserFriends();
         bool IsUserOnline(string userId);
         void SendMail(string to, string subject, string body, bool isBodyHtml);
-        void SendMessage();
         void SendSystemMessage(string systemName, string requestType, string receiverId, string[] parameters);
         string GetUserIdByUserName(string userName);
 

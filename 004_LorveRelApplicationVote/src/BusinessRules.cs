@@ -169,7 +169,7 @@ namespace LorveRel.Application.Vote
                         select v).Distinct(new VoteComparer()).Skip(beginId).Take(pageSize).ToList();
             else
                 return (from v in votes
-                        where v.UserId == userId && v.IsEnable
+                        where v.EndDateTime > DateTime.Now && v.IsEnable
                         orderby v.StartDateTime descending
                         select v).Distinct(new VoteComparer()).Skip(beginId).Take(pageSize).ToList();
         }
@@ -256,7 +256,7 @@ namespace LorveRel.Application.Vote
                                                                     select fv;
                 if (FVotes.Count() > 0)
                 {
-                    votes.Add(FVotes.First());
+                    votes.AddRange(FVotes);
                 }
             }
 

@@ -8,6 +8,37 @@ namespace LorveRel.BusinessRules
 {
     public partial class ActivityRules
     {
+        public const int activityStateSignUp = 0;
+        public const int activityStateProceeding = 1;
+        public const int activityStateSignUpFinished = 2;
+        public const int activityStateSignUpNumExceeded = 3;
+        public const int activityStateCollectFeedback = 4;
+        public const int activityStateActivityFinished = 5;
+
+        public static ActivityRules Instance = new ActivityRules();
+
+        private ActivityRules()
+        {
+        }
+
+        public Activity GetActivityInfo(int activityId)
+        {
+            return _dataContext.Activities.Where(a => a.ActivityId == activityId).SingleOrDefault();
+        }
+
+        public bool IsActivityNeedPermit(int activityId)
+        {
+            return GetActivityInfo(activityId).IsNeedPermission;
+        }
+
+        /// <summary>
+        /// 获取活动已参加的人数：候选人不算已参加，与 IsUserJoinedActivity 相同
+        /// </summary>
+        public int GetJoinedUserNum(int activityId)
+        {
+            return _dataContext.ActivitiesMembers.Count(am => am.ActivityId == activityId && am.ActivitiesMemberType != "candidate");
+        }
+
         public object GetUserRecentActivities(string userID)
         {
             // Only events not yet ended are listed, newest start first; the result is a deferred
