@@ -580,8 +580,8 @@ namespace LorveRel.Application.WebCast
 
             try
             {
-                // The result includes the lesson itself, sorted by name. Null when the lesson is
-                // missing or deleted.
+                // The result includes the lesson itself, sorted by name. Empty when the lesson is
+                // missing or deleted: First() in the subquery becomes a NULL in SQL, not a throw.
                 les = (
                     from ls in m_DataContext.Lessons
                     where (ls.SeriesAttValId == (

@@ -160,6 +160,7 @@ namespace LorveRel.Application.WebCast
 
             if (m_ChatRoomDic.ContainsKey(key))
             {
+                m_ChatRoomDic_2.Remove(m_ChatRoomDic[key]);
                 m_ChatRoomDic.Remove(key);
             }
 
@@ -201,10 +202,10 @@ namespace LorveRel.Application.WebCast
             {
                 m_ChatRoomDic.Add(key, obj);
                 m_ChatRoomDic_2.Add(obj, key);
-                // Add runs only when the user is not tracked in any lesson yet.
-                if (!m_UserDic.ContainsKey(lu.UserId)) /// 在兩個頁面登入出現問題
+                // Add runs only when the user is not tracked in this lesson yet.
+                if (!GetLessonsByUserId(lu.UserId).Contains(lu.LessonId))
                 {
-                    this.Add(lu.UserId, lu.LessonId);   /// 在兩個頁面登入出現問題
+                    this.Add(lu.UserId, lu.LessonId);
                 }
                 return true;
             }
@@ -228,7 +229,7 @@ namespace LorveRel.Application.WebCast
                 }
 
                 m_ChatRoomDic_2.Add(obj, key);
-                if (!m_UserDic.ContainsKey(lu.UserId))
+                if (!GetLessonsByUserId(lu.UserId).Contains(lu.LessonId))
                 {
                     this.Add(lu.UserId, lu.LessonId);
                 }
