@@ -66,7 +66,7 @@ namespace LorveRel.BusinessRules
 
             // The file name is built straight from the user id; when the small logo is missing,
             // the shared default image is returned instead.
-            if(File.Exists((AppDomain.CurrentDomain.BaseDirectory+"upload\\logo\\s\\"+userId+".png")))
+            if(File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "upload", "logo", "s", userId + ".png")))
             {
                     return url;
             }
@@ -77,7 +77,7 @@ namespace LorveRel.BusinessRules
         {
             string url = "/upload/logo/b/" + userId + ".png";
 
-            if (File.Exists((AppDomain.CurrentDomain.BaseDirectory + "upload\\logo\\b\\" + userId + ".png")))
+            if (File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "upload", "logo", "b", userId + ".png")))
             {
                 return url;
             }
@@ -316,9 +316,14 @@ namespace LorveRel.BusinessRules
             // Host and port are left unset here, so they come from the application's mail settings
             // in configuration.
             SmtpClient smtpClient = new SmtpClient();
-            // The credential set below replaces the default credentials, so the named account is
-            // the one used for sending.
-            smtpClient.UseDefaultCredentials = true;
+            // Mono's SmtpClient takes only host, port and sender from configuration: the delivery
+            // method and pickup folder are applied here, as .NET's SmtpClient applies them.
+            System.Net.Configuration.SmtpSection smtpSettings = (System.Net.Configuration.SmtpSection)System.Configuration.ConfigurationManager.GetSection("system.net/mailSettings/smtp");
+            smtpClient.DeliveryMethod = smtpSettings.DeliveryMethod;
+            smtpClient.PickupDirectoryLocation = smtpSettings.SpecifiedPickupDirectory.PickupDirectoryLocation;
+            // No default credentials (Mono's SmtpClient doesn't support them): the named account
+            // set below is the one used for sending.
+            smtpClient.UseDefaultCredentials = false;
 
             NetworkCredential smtpUserInfo = new NetworkCredential("feedback", "<SMTP_PASSWORD>");
 

@@ -451,10 +451,10 @@ namespace LorveRel.BusinessRules
             Message info = GetMessageObjectByMessageId(id);
             int parentId = info.ParentId.Value;
 
-            var result = from c in m_DataContext.Messages
+            var result = (from c in m_DataContext.Messages
                          where c.ParentId == parentId
                          orderby c.SendDateTime
-                         select c;
+                         select c).ToList();
             if (result.Count() == 1)
             {
                 DeleteMessageByMessageId(result.ElementAt(0).MessageId.ToString());

@@ -218,9 +218,9 @@ namespace LorveRel.BusinessRules
         public string GetUserIdByUserName(string UserName)
         {
             var query = from u in m_DataContext.Users where u.FullName == UserName select u;
-            // First throws if no member has this exact full name. If several members share the
+            // Null when no member has this exact full name. If several members share the
             // name, whichever row the query returns first is used.
-            return query.First().UserId;
+            return query.Select(u => u.UserId).FirstOrDefault();
         }
 
         public IEnumerable<Province> GetProvinces()
