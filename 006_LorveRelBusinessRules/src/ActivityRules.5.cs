@@ -96,7 +96,7 @@ namespace LorveRel.BusinessRules
                 // beginId is a row offset rather than an activity id. For example, 40 with
                 // pageSize 20 gives rows 41 to 60. The query stays deferred until the caller
                 // enumerates it.
-                return cas.Skip(beginId).Take(pageSize);
+                return cas.AsEnumerable().Skip(beginId).Take(pageSize);
             }
             return null;
         }

@@ -13,7 +13,7 @@ namespace LorveRel.BusinessRules
 
         private string GetAcitivityPostsCount(int activityId)
         {
-            var result = _dataContext.Posts.Where(ap => ap.ObjectId == activityId && ap.ObjectType == (int)PostType.ClubContainer);
+            var result = _dataContext.Posts.Where(ap => ap.ObjectId == activityId && ap.ObjectType == (int)PostType.ActivityContainer);
 
             return result.Count().ToString();
         }
@@ -33,7 +33,7 @@ namespace LorveRel.BusinessRules
         {
             int pagecount = 20;
             var qu = from cu in _dataContext.ClubMembers where cu.UserId == UserRules.Instance.GetCurrentUserId() select cu.Club;
-            var clubId = Convert.ToInt32(qu);
+            var clubId = Convert.ToInt32(qu.Select(c => c.ClubId).FirstOrDefault());
             IEnumerable<Activity> activities = from a in _dataContext.Activities where a.ClubId == clubId select a;
 
 

@@ -81,12 +81,13 @@ namespace LorveRel.BusinessRules
             m_DataContext.SubmitChanges();
             Mark lastMark = GetLastMarkLevel();
             lastMark.UpLimitMark = null;
+            m_DataContext.SubmitChanges();
         }
 
 
         public Mark GetLastMarkLevel()
         {
-            var result = from m in m_DataContext.Marks
+            IEnumerable<Mark> result = from m in m_DataContext.Marks
                          select m;
             return result.Last();
         }
@@ -119,7 +120,7 @@ namespace LorveRel.BusinessRules
         /// </summary>
         public Mark GetLevelInfoByTotalMark(int totalMark)
         {
-            var result = from m in m_DataContext.Marks
+            IEnumerable<Mark> result = from m in m_DataContext.Marks
                          select m;
             if (totalMark <= result.First().UpLimitMark)
             {

@@ -178,7 +178,7 @@ namespace LorveRel.BusinessRules
         {
             var users = m_DataContext.Users.Where(u => u.UserId == userId);
             var tUser = users.SingleOrDefault();
-            if (tUser.TitleId.IndexOf('-') == 0)
+            if (tUser.TitleId.IndexOf('-') == -1)
             {
                 tUser.TitleId = null;
             }

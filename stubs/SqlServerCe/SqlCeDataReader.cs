@@ -136,9 +136,18 @@ namespace System.Data.SqlServerCe
             return m_Reader.GetChars(ordinal, dataOffset, buffer, bufferOffset, length);
         }
 
+        /// <summary>
+        /// LINQ to SQL copies an open reader into a DataTable typed by this schema when SubmitChanges runs
+        /// while the reader is still read: each column takes its type from GetFieldType, as GetValue does.
+        /// </summary>
         public override DataTable GetSchemaTable()
         {
-            return m_Reader.GetSchemaTable();
+            DataTable schema = m_Reader.GetSchemaTable();
+            foreach (DataRow row in schema.Rows)
+            {
+                row["DataType"] = GetFieldType((int)row["ColumnOrdinal"]);
+            }
+            return schema;
         }
 
         public override IEnumerator GetEnumerator()
