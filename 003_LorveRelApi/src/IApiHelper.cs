@@ -15,6 +15,7 @@ namespace LorveRel.Api
         string GetCurrentUserId();
         UserBasicData GetCurrentUser();
         string GetUserHomepageLink(string userId);
+        string GetUserLogoUrl(string userId);
         List<UserBasicData> GetCurrentUserFriends();
         bool IsUserOnline(string userId);
         void SendMail(string to, string subject, string body, bool isBodyHtml);

@@ -160,6 +160,7 @@ namespace LorveRel.Application.WebCast
 
             if (m_ChatRoomDic.ContainsKey(key))
             {
+                m_ChatRoomDic_2.Remove(m_ChatRoomDic[key]);
                 m_ChatRoomDic.Remove(key);
             }
 
