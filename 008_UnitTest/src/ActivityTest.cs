@@ -21,13 +21,6 @@ namespace UnitTest
             Host.SignIn(TestSetup.NewMemberId);
         }
 
-        private static string NewMember(string name)
-        {
-            string userId = Guid.NewGuid().ToString("N");
-            TestSetup.Register(userId, name);
-            return userId;
-        }
-
         private static int NewClub()
         {
             return ClubRules.Instance.AddClub(1, "活动部落", "说明", "logo.png", false, false, 1);
@@ -64,7 +57,7 @@ namespace UnitTest
         [TestMethod]
         public void TestInsertActivity()
         {
-            string organizer = NewMember("赵organizer");
+            string organizer = TestSetup.NewMember("赵organizer");
             int activityId = NewActivity(NewClub(), 10, 11, 30, false);
             ActivityRules.Instance.InsertActivityPromoter(activityId, organizer);
 
@@ -87,14 +80,14 @@ namespace UnitTest
         [TestMethod]
         public void TestActivityState()
         {
-            NewMember("钱organizer");
+            TestSetup.NewMember("钱organizer");
             int clubId = NewClub();
             int signUp = NewActivity(clubId, 10, 11, 30, false);
             int exceeded = NewActivity(clubId, 10, 11, 0, false);
             int signUpFinished = NewActivity(clubId, 1, 2, 30, false);
             int proceeding = NewActivity(clubId, -1, 1, 30, false);
             int feedback = NewActivity(clubId, -2, -1, 30, false);
-            ActivityRules.Instance.SignUpActivity(NewMember("孙"), exceeded, 0, 1);
+            ActivityRules.Instance.SignUpActivity(TestSetup.NewMember("孙"), exceeded, 0, 1);
 
             Assert.AreEqual(ActivityRules.activityStateSignUp, ActivityRules.Instance.GetActivityState(signUp));
             Assert.AreEqual(ActivityRules.activityStateSignUpNumExceeded, ActivityRules.Instance.GetActivityState(exceeded));
@@ -118,12 +111,12 @@ namespace UnitTest
         [TestMethod]
         public void TestSignUpActivity()
         {
-            NewMember("李organizer");
+            TestSetup.NewMember("李organizer");
             int clubId = NewClub();
             int open = NewActivity(clubId, 10, 11, 1, false);
             int permit = NewActivity(clubId, 10, 11, 30, true);
-            string member = NewMember("周");
-            string candidate = NewMember("吴");
+            string member = TestSetup.NewMember("周");
+            string candidate = TestSetup.NewMember("吴");
 
             ActivityRules.Instance.SignUpActivity(member, open, 1, 2);
             ActivityRules.Instance.SignUpActivity(member, open, 5, 5);
@@ -132,7 +125,7 @@ namespace UnitTest
             Assert.AreEqual(1, ActivityRules.Instance.GetJoinedUserNum(open));
             Assert.AreEqual(1, LorveRelDataContext.Instance.ActivitiesMembers.Single(am => am.ActivityId == open && am.UserId == member).SingleUserSignUpFemaleNum);
             Assert.IsFalse(ActivityRules.Instance.IsActivitySignUpNumExceeded(open));
-            ActivityRules.Instance.SignUpActivity(NewMember("郑"), open, 0, 1);
+            ActivityRules.Instance.SignUpActivity(TestSetup.NewMember("郑"), open, 0, 1);
             Assert.IsTrue(ActivityRules.Instance.IsActivitySignUpNumExceeded(open));
             Assert.IsFalse(ActivityRules.Instance.IsActivitySignUpFinished(open));
             Assert.IsTrue(ActivityRules.Instance.IsActivitySignUpFinished(NewActivity(clubId, 0, 1, 30, false)));
@@ -154,13 +147,13 @@ namespace UnitTest
         [TestMethod]
         public void TestActivityLists()
         {
-            string organizer = NewMember("冯organizer");
+            string organizer = TestSetup.NewMember("冯organizer");
             int clubId = NewClub();
             ClubRules.Instance.AddClubMember(clubId, organizer, DateTime.Now, 3);
             int past = NewActivity(clubId, -3, -2, 30, false);
             int future = NewActivity(clubId, 5, 6, 30, false);
-            string member = NewMember("陈");
-            string friend = NewMember("褚");
+            string member = TestSetup.NewMember("陈");
+            string friend = TestSetup.NewMember("褚");
             FriendRules.Instance.AddFriend(member, friend, "你好");
             FriendRules.Instance.AcceptFriend(member, friend);
             ActivityRules.Instance.SignUpActivity(member, past, 0, 1);
@@ -196,7 +189,7 @@ namespace UnitTest
         [TestMethod]
         public void TestActivityPosts()
         {
-            string member = NewMember("卫");
+            string member = TestSetup.NewMember("卫");
             int activityId = NewActivity(NewClub(), 5, 6, 30, false);
             ActivityRules.Instance.SendMessage(member, "旧话题", activityId);
             ActivityRules.Instance.SendMessage(member, "新话题", activityId);

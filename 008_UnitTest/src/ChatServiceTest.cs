@@ -66,8 +66,7 @@ namespace UnitTest
         /// </summary>
         private static string NewMember(string name)
         {
-            string userId = Guid.NewGuid().ToString("N");
-            TestSetup.Register(userId, name);
+            string userId = TestSetup.NewMember(name);
             HttpContext.Current = null;
             return userId;
         }

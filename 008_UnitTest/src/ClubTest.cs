@@ -32,13 +32,6 @@ namespace UnitTest
             Host.SignIn(TestSetup.NewMemberId);
         }
 
-        private static string NewMember(string name)
-        {
-            string id = Guid.NewGuid().ToString("N");
-            TestSetup.Register(id, name);
-            return id;
-        }
-
         private static int NewClub(string headId, string name, int type)
         {
             Thread.Sleep(5);
@@ -65,7 +58,7 @@ namespace UnitTest
         [TestMethod]
         public void TestCreateAndUpdateClub()
         {
-            string head = NewMember("部长甲");
+            string head = TestSetup.NewMember("部长甲");
             Host.SignIn(head);
             int clubId = Rules.AddClub(1, "建会" + head, "简介", "a.png", true, false, 3);
             Rules.AddClubMember(clubId, head, DateTime.Now, ClubRules.m_1LevelMemberTypeId);
@@ -98,7 +91,7 @@ namespace UnitTest
         [TestMethod]
         public void TestClubMembership()
         {
-            string head = NewMember("主席甲"), officer = NewMember("官员乙"), member = NewMember("成员丙"), waiting = NewMember("待批丁");
+            string head = TestSetup.NewMember("主席甲"), officer = TestSetup.NewMember("官员乙"), member = TestSetup.NewMember("成员丙"), waiting = TestSetup.NewMember("待批丁");
             int clubId = Rules.AddClub(1, "成员会" + head, "", "", true, true, 0);
             DateTime day = DateTime.Now;
             Rules.AddClubMember(clubId, head, day, ClubRules.m_1LevelMemberTypeId);
@@ -157,7 +150,7 @@ namespace UnitTest
         [TestMethod]
         public void TestClubPosts()
         {
-            string author = NewMember("发帖甲"), replier = NewMember("回帖乙");
+            string author = TestSetup.NewMember("发帖甲"), replier = TestSetup.NewMember("回帖乙");
             int clubId = NewClub(author, "论坛" + author, 0);
             Post first = Rules.SendMessage(author, "第一帖", "内容", clubId);
             Thread.Sleep(5);
@@ -203,7 +196,7 @@ namespace UnitTest
         [TestMethod]
         public void TestCurrentUserClubPagingTopics()
         {
-            string author = NewMember("话题甲"), other = NewMember("话题乙");
+            string author = TestSetup.NewMember("话题甲"), other = TestSetup.NewMember("话题乙");
             int clubId = NewClub(author, "话题会" + author, 0);
             Post topic = Rules.SendMessage(author, "话题", "内容", clubId);
             Thread.Sleep(5);
@@ -228,12 +221,12 @@ namespace UnitTest
         [TestMethod]
         public void TestClubVisitors()
         {
-            string head = NewMember("访问会长");
+            string head = TestSetup.NewMember("访问会长");
             int clubId = NewClub(head, "访问会" + head, 0);
             List<string> visitors = new List<string>();
             for (int i = 0; i < 21; i++)
             {
-                visitors.Add(NewMember("访客" + i));
+                visitors.Add(TestSetup.NewMember("访客" + i));
             }
             for (int i = 0; i < 20; i++)
             {
@@ -254,7 +247,7 @@ namespace UnitTest
         [TestMethod]
         public void TestClubListsAndSearch()
         {
-            string head = NewMember("列表会长"), member = NewMember("列表成员"), friend = NewMember("列表好友"), other = NewMember("列表他人");
+            string head = TestSetup.NewMember("列表会长"), member = TestSetup.NewMember("列表成员"), friend = TestSetup.NewMember("列表好友"), other = TestSetup.NewMember("列表他人");
             string key = "搜" + head.Substring(0, 8);
             int first = NewClub(head, key + "一", 1);
             int second = NewClub(head, key + "二", 2);

@@ -55,5 +55,15 @@ namespace UnitTest
             Host.SignIn(userId);
             UserRules.Instance.InsertUserBasicInfo(name, userId + "@mail.example", true, new DateTime(1980, 1, 1), "", "");
         }
+
+        /// <summary>
+        /// A fresh registered member, left signed in.
+        /// </summary>
+        public static string NewMember(string name)
+        {
+            string userId = Guid.NewGuid().ToString("N");
+            Register(userId, name);
+            return userId;
+        }
     }
 }

@@ -22,16 +22,6 @@ namespace UnitTest
             Host.SignIn(TestSetup.NewMemberId);
         }
 
-        /// <summary>
-        /// A fresh registered member, left signed in.
-        /// </summary>
-        private static string NewMember(string name)
-        {
-            string userId = Guid.NewGuid().ToString("N");
-            TestSetup.Register(userId, name);
-            return userId;
-        }
-
         private static int NewVote(string userId, string title, DateTime end)
         {
             Host.SignIn(userId);
@@ -54,7 +44,7 @@ namespace UnitTest
         [TestMethod]
         public void TestAddVote()
         {
-            string userId = NewMember("投票甲");
+            string userId = TestSetup.NewMember("投票甲");
             int voteId = BusinessRules.Instance.AddVote(userId, "C# <or> F#", "说明", 1, DateTime.Now.AddDays(7));
             BusinessRules.Instance.AddItemForVote(voteId, "C#");
             BusinessRules.Instance.AddItemForVote(voteId, "F#");
@@ -79,17 +69,17 @@ namespace UnitTest
         [TestMethod]
         public void TestUserVote()
         {
-            string owner = NewMember("投票乙");
+            string owner = TestSetup.NewMember("投票乙");
             int voteId = NewVote(owner, "Saturday & Sunday", DateTime.Now.AddDays(7));
             List<Item> items = BusinessRules.Instance.GetItemsByVoteId(voteId).ToList();
 
-            string first = NewMember("投票丙");
+            string first = TestSetup.NewMember("投票丙");
             Assert.IsFalse(BusinessRules.Instance.IsVoted(first, voteId));
             BusinessRules.Instance.UserVote(items[0].ItemId);
             BusinessRules.Instance.AddVoteCount(voteId);
             BusinessRules.Instance.AddVoteTrack(voteId, 1);
             Assert.AreEqual("参与了投票 <a href='/Vote/VoteDetail.aspx?voteid=" + voteId + "'>Saturday &amp; Sunday</a>", FeedTexts(first)[0]);
-            string second = NewMember("投票丁");
+            string second = TestSetup.NewMember("投票丁");
             BusinessRules.Instance.UserVote(items[0].ItemId);
             BusinessRules.Instance.UserVote(items[1].ItemId);
             BusinessRules.Instance.AddVoteCount(voteId);
@@ -113,14 +103,14 @@ namespace UnitTest
         [TestMethod]
         public void TestVoteLists()
         {
-            string friend1 = NewMember("投票戊");
+            string friend1 = TestSetup.NewMember("投票戊");
             int friendVote1 = NewVote(friend1, "朋友的投票一", DateTime.Now.AddDays(3));
             int friendVote2 = NewVote(friend1, "朋友的投票二", DateTime.Now.AddDays(3));
-            string friend2 = NewMember("投票己");
+            string friend2 = TestSetup.NewMember("投票己");
             int friendVote3 = NewVote(friend2, "朋友的投票三", DateTime.Now.AddDays(3));
             BusinessRules.Instance.DeleteVoteByVoteId(NewVote(friend2, "删掉的投票", DateTime.Now.AddDays(3)));
 
-            string me = NewMember("投票庚");
+            string me = TestSetup.NewMember("投票庚");
             FriendRules.Instance.AcceptFriend(friend1, me);
             FriendRules.Instance.AcceptFriend(friend2, me);
             int allBefore = BusinessRules.Instance.GetAllVotesCount();
@@ -161,7 +151,7 @@ namespace UnitTest
         [TestMethod]
         public void TestVoteMessages()
         {
-            string userId = NewMember("投票辛");
+            string userId = TestSetup.NewMember("投票辛");
             int voteId = NewVote(userId, "留言的投票", DateTime.Now.AddDays(1));
             BusinessRules.Instance.SendMessage(userId, "第一个话题", voteId);
             BusinessRules.Instance.SendMessage(userId, "第二个话题", voteId);

@@ -27,13 +27,6 @@ namespace UnitTest
             Host.SignIn(TestSetup.NewMemberId);
         }
 
-        private static string NewMember(string name)
-        {
-            string userId = Guid.NewGuid().ToString("N");
-            TestSetup.Register(userId, name);
-            return userId;
-        }
-
         private static Lesson NewLesson(string name, DateTime episodeTime, int seriesId, string speaker, string onLineUrl, string videoDLUrl, bool isDelete)
         {
             Lesson lesson = new Lesson
@@ -71,7 +64,7 @@ namespace UnitTest
         [TestMethod]
         public void TestReserveAndVisitLesson()
         {
-            string me = NewMember("课程甲");
+            string me = TestSetup.NewMember("课程甲");
             Lesson first = NewLesson("第一课", DateTime.Now.AddDays(1), 1, "讲师", null, null, false);
             Lesson second = NewLesson("第二课", DateTime.Now.AddDays(2), 1, "讲师", null, null, false);
             GarmeZaDataContext db = new GarmeZaDataContext();
@@ -110,7 +103,7 @@ namespace UnitTest
         [TestMethod]
         public void TestLessonListsOfMember()
         {
-            string me = NewMember("课程乙");
+            string me = TestSetup.NewMember("课程乙");
             Lesson coming = NewLesson("将播", DateTime.Now.AddDays(2), 1, "讲师", "http://live", null, false);
             Lesson noDownload = NewLesson("无下载", DateTime.Now.AddDays(-3), 1, "讲师", "http://live", null, false);
             Lesson aired1 = NewLesson("已播一", DateTime.Now.AddDays(-2), 1, "讲师", "http://live", "http://dl", false);
@@ -203,8 +196,8 @@ namespace UnitTest
             Assert.AreEqual(series1.ToString(), rules.GetAllSeries()["系列" + tag]);
 
             // A lesson played for a friend, as the friend's feed shows it.
-            string friend = NewMember("课程丙");
-            string me = NewMember("课程丁");
+            string friend = TestSetup.NewMember("课程丙");
+            string me = TestSetup.NewMember("课程丁");
             rules.AddLessonToFriendTrack(friend, a.LessonId, 2);
             Assert.AreEqual("给好友 <a href='/Home/Default.aspx?uid=" + friend + "'>课程丙</a> 点播了课程 <a href='/WebCast/Default.aspx?lessonid=" + a.LessonId + "'>" + tag + "A</a>", FeedText(me));
         }
