@@ -44,11 +44,6 @@ namespace UnitTest
                 && t.UserApplication.Application.ClassName == typeof(ActivityApplication).FullName);
         }
 
-        private static object Field(object row, string name)
-        {
-            return row.GetType().GetProperty(name).GetValue(row, null);
-        }
-
         private static List<object> Rows(object query)
         {
             return ((IEnumerable<object>)query).ToList();
@@ -163,22 +158,22 @@ namespace UnitTest
 
             List<object> all = Rows(ActivityRules.Instance.GetUserActivites(member));
             Assert.AreEqual(2, all.Count);
-            Assert.AreEqual(future, Field(all[0], "activityId"));
-            Assert.AreEqual("2/30", Field(all[0], "signUpLimit"));
-            Assert.AreEqual("报名中", Field(all[0], "activityState"));
-            Assert.AreEqual("1", Field(all[0], "postsCount"));
-            Assert.AreEqual("冯organizer", Field(all[0], "founder"));
-            Assert.AreEqual("活动部落", Field(all[0], "currentClub"));
-            Assert.AreEqual(past, Field(Rows(ActivityRules.Instance.GetUserOldActivites(member)).Single(), "activityId"));
-            Assert.AreEqual(future, Field(Rows(ActivityRules.Instance.GetUserRecentActivities(member)).Single(), "activityId"));
+            Assert.AreEqual(future, TestSetup.Value(all[0], "activityId"));
+            Assert.AreEqual("2/30", TestSetup.Value(all[0], "signUpLimit"));
+            Assert.AreEqual("报名中", TestSetup.Value(all[0], "activityState"));
+            Assert.AreEqual("1", TestSetup.Value(all[0], "postsCount"));
+            Assert.AreEqual("冯organizer", TestSetup.Value(all[0], "founder"));
+            Assert.AreEqual("活动部落", TestSetup.Value(all[0], "currentClub"));
+            Assert.AreEqual(past, TestSetup.Value(Rows(ActivityRules.Instance.GetUserOldActivites(member)).Single(), "activityId"));
+            Assert.AreEqual(future, TestSetup.Value(Rows(ActivityRules.Instance.GetUserRecentActivities(member)).Single(), "activityId"));
             List<object> friends = Rows(ActivityRules.Instance.GetFriendsActivities(friend));
             Assert.AreEqual(2, friends.Count);
-            Assert.AreEqual("陈", Field(friends[0], "friendName"));
+            Assert.AreEqual("陈", TestSetup.Value(friends[0], "friendName"));
 
             Assert.AreEqual(2, Rows(ActivityRules.Instance.GetClubActivity(clubId)).Count);
             Assert.IsNull(ActivityRules.Instance.GetClubActivity(NewClub()));
             Assert.AreEqual(2, ActivityRules.Instance.GetClubPagingActivityCount(clubId));
-            Assert.AreEqual(future, Field(Rows(ActivityRules.Instance.GetClubPagingActivity(clubId, 1, 5)).Single(), "activityId"));
+            Assert.AreEqual(future, TestSetup.Value(Rows(ActivityRules.Instance.GetClubPagingActivity(clubId, 1, 5)).Single(), "activityId"));
             Assert.IsNull(ActivityRules.Instance.GetClubPagingActivity(NewClub(), 0, 5));
 
             Host.SignIn(organizer);

@@ -50,11 +50,6 @@ namespace UnitTest
                 .Select(t => t.TrackContent).SingleOrDefault();
         }
 
-        private static object Prop(object row, string name)
-        {
-            return row.GetType().GetProperty(name).GetValue(row, null);
-        }
-
         [TestMethod]
         public void TestCreateAndUpdateClub()
         {
@@ -207,15 +202,15 @@ namespace UnitTest
 
             Host.SignIn(author);
             object row = ((IEnumerable)Rules.GetCurrentUserClubPagingTopics()).Cast<object>().Single();
-            Assert.AreEqual(2, Prop(row, "replyCount"));
-            Assert.AreEqual("2/1", Prop(row, "replyCountAndViewed"));
-            Assert.AreEqual(topic.PostId, ((Post)Prop(row, "topPost")).PostId);
-            Assert.AreEqual(own.PostId, ((Post)Prop(row, "lastPost")).PostId);
-            Assert.AreEqual("话题", Prop(row, "postTitle"));
-            Assert.AreEqual(Rules.GetClubPostUrl(topic.PostId, clubId), Prop(row, "postUrl"));
-            Assert.AreEqual("话题甲", Prop(row, "author"));
-            Assert.AreEqual(Rules.GetClubPostUrl(own.PostId, clubId), Prop(row, "lastReplyUrl"));
-            Assert.AreEqual(Rules.GetLongDateTime(own.CreateDateTime), Prop(row, "lastReplyDateTime"));
+            Assert.AreEqual(2, TestSetup.Value(row, "replyCount"));
+            Assert.AreEqual("2/1", TestSetup.Value(row, "replyCountAndViewed"));
+            Assert.AreEqual(topic.PostId, ((Post)TestSetup.Value(row, "topPost")).PostId);
+            Assert.AreEqual(own.PostId, ((Post)TestSetup.Value(row, "lastPost")).PostId);
+            Assert.AreEqual("话题", TestSetup.Value(row, "postTitle"));
+            Assert.AreEqual(Rules.GetClubPostUrl(topic.PostId, clubId), TestSetup.Value(row, "postUrl"));
+            Assert.AreEqual("话题甲", TestSetup.Value(row, "author"));
+            Assert.AreEqual(Rules.GetClubPostUrl(own.PostId, clubId), TestSetup.Value(row, "lastReplyUrl"));
+            Assert.AreEqual(Rules.GetLongDateTime(own.CreateDateTime), TestSetup.Value(row, "lastReplyDateTime"));
         }
 
         [TestMethod]

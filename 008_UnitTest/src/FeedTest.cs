@@ -30,11 +30,6 @@ namespace UnitTest
             return ((IEnumerable)TrackRules.Instance.GetTrackByUserId(userId, count)).Cast<object>().ToArray();
         }
 
-        private static object Value(object entry, string name)
-        {
-            return entry.GetType().GetProperty(name).GetValue(entry, null);
-        }
-
         [TestMethod]
         public void TestTracksAndFeed()
         {
@@ -61,9 +56,9 @@ namespace UnitTest
                 "报名参加了活动 <a href='/activity/detail.aspx?activityId=4'>活动四</a>",
                 "加入了部落 <a href='/club/default.aspx?clubId=2'>部落二</a>",
                 "修改了基本资料"
-            }, feed.Select(e => WebUtility.HtmlDecode((string)Value(e, "text"))).ToArray());
-            Assert.AreEqual("动态" + a, Value(feed[3], "fullname"));
-            Assert.AreEqual(a, Value(feed[3], "userId"));
+            }, feed.Select(e => WebUtility.HtmlDecode((string)TestSetup.Value(e, "text"))).ToArray());
+            Assert.AreEqual("动态" + a, TestSetup.Value(feed[3], "fullname"));
+            Assert.AreEqual(a, TestSetup.Value(feed[3], "userId"));
             Assert.AreEqual(2, Feed(a, 2).Length);
         }
 
@@ -79,7 +74,7 @@ namespace UnitTest
             UserApplication userApp = new UserApplication { Application = noApp, User = UserRules.Instance.GetUserByUserId(a) };
             LorveRelDataContext.Instance.UserApplications.InsertOnSubmit(userApp);
             ApiHelper.Instance.AddTrack(userApp, 0, new[] { "x" });
-            Assert.AreEqual("", Value(Feed(a, 10).Single(), "text"));
+            Assert.AreEqual("", TestSetup.Value(Feed(a, 10).Single(), "text"));
         }
     }
 }

@@ -57,6 +57,14 @@ namespace UnitTest
         }
 
         /// <summary>
+        /// A property of a row of the anonymous types the rules' lists return.
+        /// </summary>
+        public static object Value(object row, string name)
+        {
+            return row.GetType().GetProperty(name).GetValue(row, null);
+        }
+
+        /// <summary>
         /// A fresh registered member, left signed in.
         /// </summary>
         public static string NewMember(string name)

@@ -36,7 +36,7 @@ namespace UnitTest
             List<string> texts = new List<string>();
             foreach (object entry in (IEnumerable)TrackRules.Instance.GetTrackByUserId(userId, 10))
             {
-                texts.Add((string)entry.GetType().GetProperty("text").GetValue(entry, null));
+                texts.Add((string)TestSetup.Value(entry, "text"));
             }
             return texts;
         }

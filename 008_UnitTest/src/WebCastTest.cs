@@ -51,7 +51,7 @@ namespace UnitTest
         {
             foreach (object entry in (IEnumerable)TrackRules.Instance.GetTrackByUserId(userId, 1))
             {
-                return (string)entry.GetType().GetProperty("text").GetValue(entry, null);
+                return (string)TestSetup.Value(entry, "text");
             }
             return null;
         }
