@@ -49,7 +49,7 @@ namespace LorveRel.BusinessRules
         }
         private string GetClubUrl(int clubId)
         {
-            return "/club/default.aspx?activityId=" + clubId.ToString();
+            return "/club/default.aspx?clubId=" + clubId.ToString();
         }
         private string GetAcitivityUrl(int activityId)
         {

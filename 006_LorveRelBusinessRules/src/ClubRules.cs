@@ -246,19 +246,21 @@ namespace LorveRel.BusinessRules
                        && tp.ObjectType == (int)ObjectTypeEnum.ClubPost
                        orderby tp.CreateDateTime descending
                        group tp by tp.ParentId into g
+                       join topic in m_DataContext.Posts on g.Key equals topic.PostId
+                       orderby g.Max(p => p.CreateDateTime) descending
                        select new
                        {
                            replyCount = g.Count(),
                            topicPosts = g,
-                           replyCountAndViewed = GetClubReplyCountAndViewed(g.Key.Value, g.OrderBy(p => p.CreateDateTime).First().Viewed.Value),
+                           replyCountAndViewed = GetClubReplyCountAndViewed(topic.PostId, topic.Viewed.Value),
                            lastPost = g.First(),
-                           topPost = g.OrderBy(p => p.CreateDateTime).First(),
-                           postTitle = g.OrderBy(p => p.CreateDateTime).First().Title,
-                           postUrl = GetClubPostUrl(g.OrderBy(p => p.CreateDateTime).First().PostId, g.OrderBy(p => p.CreateDateTime).First().ObjectId),
-                           shortDate = GetShortDate(g.OrderBy(p => p.CreateDateTime).First().CreateDateTime),
-                           author = g.OrderBy(p => p.CreateDateTime).First().User.FullName,
-                           authorId =g.OrderBy(p => p.CreateDateTime).First().UserId,
-                           authorUrl= ApiHelper.Instance.GetUserHomepageLink(g.OrderBy(p => p.CreateDateTime).First().UserId),
+                           topPost = topic,
+                           postTitle = topic.Title,
+                           postUrl = GetClubPostUrl(topic.PostId, topic.ObjectId),
+                           shortDate = GetShortDate(topic.CreateDateTime),
+                           author = topic.User.FullName,
+                           authorId = topic.UserId,
+                           authorUrl= ApiHelper.Instance.GetUserHomepageLink(topic.UserId),
                            lastReplyTitle = g.First().Title,
                            lastReplyUrl = GetClubPostUrl(g.First().PostId, g.OrderBy(p => p.CreateDateTime).First().ObjectId),                           
                            lastReplyDateTime = GetLongDateTime(g.First().CreateDateTime),
@@ -541,9 +543,8 @@ namespace LorveRel.BusinessRules
                         join c in m_DataContext.Clubs
                         on cm.ClubId equals c.ClubId
                         where c.ClubType == type
-                        orderby c.CreateDate descending
                         select c;
-            var pList = a.Distinct().Skip((pageIndex - 1) * pageSize).Take(pageSize);
+            var pList = a.Distinct().OrderByDescending(c => c.CreateDate).Skip((pageIndex - 1) * pageSize).Take(pageSize);
             return pList;
                  
         }
@@ -665,11 +666,10 @@ namespace LorveRel.BusinessRules
                        select f.FriendId;
             var cms = from cm in m_DataContext.ClubMembers
                       where fids.Contains(cm.UserId) && cm.ClubMemberTypeId <= m_3LevelMemberTypeId 
-                      orderby cm.Club.CreateDate descending
                       select cm;
             var a = from cm in cms
                     select cm.Club;
-            var c = a.Distinct().Skip((pageIndex - 1) * pageSize).Take(pageSize);
+            var c = a.Distinct().OrderByDescending(club => club.CreateDate).Skip((pageIndex - 1) * pageSize).Take(pageSize);
             return c;
         }
        /// <summary>

@@ -28,11 +28,9 @@ namespace LorveRel.BusinessRules
 
         public List<User> GetFriendsByUserId(string userId)
         {
-            // This selects f.User, the member on the UserId side, so every element is the same
-            // member, once per accepted row. GetCurrentUserFriends selects f.FriendUser instead.
             List<User> users = (from f in m_DataContext.Friends
                                 where f.UserId == userId && f.IsAccepted == true
-                                select f.User).ToList();
+                                select f.FriendUser).ToList();
 
             return users;
         }
@@ -73,7 +71,7 @@ namespace LorveRel.BusinessRules
             curUserId = Context.Get<UserRules>(UserRules.Instance).GetCurrentUserId();
             var user = from f in m_DataContext.Friends
                        where f.UserId == curUserId && f.IsAccepted == true
-                       select f.User;
+                       select f.FriendUser;
             // The query is returned unexecuted and runs only when it is enumerated, against
             // whatever data context instance is current at that time.
             return user;

@@ -185,8 +185,8 @@ namespace LorveRel.BusinessRules
                         }
                     }
                 }
-                m_DataContext.SubmitChanges();
             }
+            m_DataContext.SubmitChanges();
         }
 
         #endregion

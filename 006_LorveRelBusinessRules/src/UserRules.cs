@@ -309,9 +309,9 @@ namespace LorveRel.BusinessRules
             var query = from ud in m_DataContext.UsersDetails where ud.UserId == userid select ud;
             if (query.Count() > 0)
             {
-                return false;
+                return true;
             }
-            return true;
+            return false;
         }
 
         public bool UserContactInfoExisted(string userid)
@@ -319,9 +319,9 @@ namespace LorveRel.BusinessRules
             var query = from uc in m_DataContext.UsersContacts where uc.UserId == userid select uc;
             if (query.Count() > 0)
             {
-                return false;
+                return true;
             }
-            return true;
+            return false;
         }
 
         public Province GetProvinceByCityId(int cityid)

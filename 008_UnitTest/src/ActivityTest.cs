@@ -164,6 +164,7 @@ namespace UnitTest
             Assert.AreEqual("1", TestSetup.Value(all[0], "postsCount"));
             Assert.AreEqual("冯organizer", TestSetup.Value(all[0], "founder"));
             Assert.AreEqual("活动部落", TestSetup.Value(all[0], "currentClub"));
+            Assert.AreEqual("/club/default.aspx?clubId=" + clubId, TestSetup.Value(all[0], "clubUrl"));
             Assert.AreEqual(past, TestSetup.Value(Rows(ActivityRules.Instance.GetUserOldActivites(member)).Single(), "activityId"));
             Assert.AreEqual(future, TestSetup.Value(Rows(ActivityRules.Instance.GetUserRecentActivities(member)).Single(), "activityId"));
             List<object> friends = Rows(ActivityRules.Instance.GetFriendsActivities(friend));

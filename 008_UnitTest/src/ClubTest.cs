@@ -195,19 +195,35 @@ namespace UnitTest
             int clubId = NewClub(author, "话题会" + author, 0);
             Post topic = Rules.SendMessage(author, "话题", "内容", clubId);
             Thread.Sleep(5);
+            Post othersTopic = Rules.SendMessage(other, "别人的话题", "内容", clubId);
+            Rules.AddClubPostPageView(othersTopic.PostId);
+            Rules.AddClubPostPageView(othersTopic.PostId);
+            Thread.Sleep(5);
             Rules.ReplyMessage(other, "别人的回复", clubId, topic.PostId);
             Thread.Sleep(5);
             Rules.ReplyMessage(author, "自己的回复", clubId, topic.PostId);
             Post own = Rules.GetClubReplyMessageByParentId(clubId, topic.PostId).Last();
+            Thread.Sleep(5);
+            Rules.ReplyMessage(author, "回复别人", clubId, othersTopic.PostId);
+            Post ownOnOthers = Rules.GetClubReplyMessageByParentId(clubId, othersTopic.PostId).Single();
 
+            // One row a topic the member wrote in, newest reply first; the row describes the topic.
             Host.SignIn(author);
-            object row = ((IEnumerable)Rules.GetCurrentUserClubPagingTopics()).Cast<object>().Single();
+            object[] rows = ((IEnumerable)Rules.GetCurrentUserClubPagingTopics()).Cast<object>().ToArray();
+            Assert.AreEqual(2, rows.Length);
+            Assert.AreEqual(othersTopic.PostId, ((Post)TestSetup.Value(rows[0], "topPost")).PostId);
+            Assert.AreEqual("别人的话题", TestSetup.Value(rows[0], "postTitle"));
+            Assert.AreEqual("话题乙", TestSetup.Value(rows[0], "author"));
+            Assert.AreEqual(other, TestSetup.Value(rows[0], "authorId"));
+            Assert.AreEqual(Rules.GetClubPostUrl(othersTopic.PostId, clubId), TestSetup.Value(rows[0], "postUrl"));
+            Assert.AreEqual("1/3", TestSetup.Value(rows[0], "replyCountAndViewed"));
+            Assert.AreEqual(ownOnOthers.PostId, ((Post)TestSetup.Value(rows[0], "lastPost")).PostId);
+            object row = rows[1];
             Assert.AreEqual(2, TestSetup.Value(row, "replyCount"));
             Assert.AreEqual("2/1", TestSetup.Value(row, "replyCountAndViewed"));
             Assert.AreEqual(topic.PostId, ((Post)TestSetup.Value(row, "topPost")).PostId);
             Assert.AreEqual(own.PostId, ((Post)TestSetup.Value(row, "lastPost")).PostId);
             Assert.AreEqual("话题", TestSetup.Value(row, "postTitle"));
-            Assert.AreEqual(Rules.GetClubPostUrl(topic.PostId, clubId), TestSetup.Value(row, "postUrl"));
             Assert.AreEqual("话题甲", TestSetup.Value(row, "author"));
             Assert.AreEqual(Rules.GetClubPostUrl(own.PostId, clubId), TestSetup.Value(row, "lastReplyUrl"));
             Assert.AreEqual(Rules.GetLongDateTime(own.CreateDateTime), TestSetup.Value(row, "lastReplyDateTime"));
@@ -264,10 +280,13 @@ namespace UnitTest
             FriendRules.Instance.AcceptFriend(friend, member);
             FriendRules.Instance.AddFriend(friend, other, "你好");
             FriendRules.Instance.AcceptFriend(friend, other);
-            Assert.AreEqual(2, Rules.GetFriendClubListCountByUserId(friend));
-            CollectionAssert.AreEquivalent(new[] { first, second }, Rules.GetFriendClubListByUserId(friend, 1, 10).Select(c => c.ClubId).ToArray());
-            Assert.AreEqual(1, Rules.GetFriendClubListCountByUserIdAndType(friend, 1));
-            Assert.AreEqual(first, ((IEnumerable<Club>)Rules.GetFriendClubListByUserIdAndType(friend, 1, 1, 10)).Single().ClubId);
+            Rules.AddClubMember(waitingClub, other, DateTime.Now, ClubRules.m_3LevelMemberTypeId);
+            // Newest club first.
+            Assert.AreEqual(3, Rules.GetFriendClubListCountByUserId(friend));
+            CollectionAssert.AreEqual(new[] { waitingClub, second }, Rules.GetFriendClubListByUserId(friend, 1, 2).Select(c => c.ClubId).ToArray());
+            Assert.AreEqual(first, Rules.GetFriendClubListByUserId(friend, 2, 2).Single().ClubId);
+            Assert.AreEqual(2, Rules.GetFriendClubListCountByUserIdAndType(friend, 1));
+            Assert.AreEqual(waitingClub, ((IEnumerable<Club>)Rules.GetFriendClubListByUserIdAndType(friend, 1, 1, 1)).Single().ClubId);
 
             // Clubs a member runs: head or officer.
             Rules.UpgradeClubMemberByUserIdAndClubId(new[] { member }, first);

@@ -39,14 +39,20 @@ namespace UnitTest
             ApiHelper.Instance.AppendTodayTrack(a, typeof(ClubApplication), 0, new[] { "1", "部落一" });
             ApiHelper.Instance.AppendTodayTrack(a, typeof(ClubApplication), 0, new[] { "2", "部落二" });
             Thread.Sleep(10);
+            ApiHelper.Instance.AppendTodayTrack(a, typeof(ActivityApplication), 0, new[] { "5", "活动五" });
+            ApiHelper.Instance.AppendTodayTrack(a, typeof(ActivityApplication), 0, new[] { "6", "活动六" });
+            Thread.Sleep(10);
+            ApiHelper.Instance.AppendTodayTrack(a, typeof(FriendApplication), 0, new[] { "f1", "好友一" });
+            ApiHelper.Instance.AppendTodayTrack(a, typeof(FriendApplication), 0, new[] { "f2", "好友二" });
+            Thread.Sleep(10);
             ApiHelper.Instance.UpdateTodayTrack(a, typeof(ActivityApplication), 1, new[] { "3", "活动三" });
             ApiHelper.Instance.UpdateTodayTrack(a, typeof(ActivityApplication), 1, new[] { "4", "活动四" });
             Thread.Sleep(10);
             ApiHelper.Instance.AddTrack(a, typeof(LorveRel.Application.Vote.BusinessRules), 0, new[] { "/vote/1", "投票" });
 
             User user = UserRules.Instance.GetUserByUserId(a);
-            Assert.AreEqual(4, user.GrandTotalMark);
-            Assert.AreEqual(4, user.TodayMark);
+            Assert.AreEqual(5, user.GrandTotalMark);
+            Assert.AreEqual(5, user.TodayMark);
             Assert.AreEqual("2#####部落二#####1#####部落一", LorveRelDataContext.Instance.Tracks.Single(t => t.UserApplication.UserId == a && t.UserApplication.ApplicationId == 2).TrackContent);
 
             object[] feed = Feed(a, 10);
@@ -54,11 +60,13 @@ namespace UnitTest
             {
                 "发起了投票 <a href='/vote/1'>投票</a>",
                 "报名参加了活动 <a href='/activity/detail.aspx?activityId=4'>活动四</a>",
-                "加入了部落 <a href='/club/default.aspx?clubId=2'>部落二</a>",
+                "和 <a href='/Home/Default.aspx?uid=f2'>好友二</a>，<a href='/Home/Default.aspx?uid=f1'>好友一</a> 成为了好友",
+                "发起了活动 <a href='/activity/detail.aspx?activityId=6'>活动六</a>，<a href='/activity/detail.aspx?activityId=5'>活动五</a>",
+                "加入了部落 <a href='/club/default.aspx?clubId=2'>部落二</a>，<a href='/club/default.aspx?clubId=1'>部落一</a>",
                 "修改了基本资料"
             }, feed.Select(e => WebUtility.HtmlDecode((string)TestSetup.Value(e, "text"))).ToArray());
-            Assert.AreEqual("动态" + a, TestSetup.Value(feed[3], "fullname"));
-            Assert.AreEqual(a, TestSetup.Value(feed[3], "userId"));
+            Assert.AreEqual("动态" + a, TestSetup.Value(feed[5], "fullname"));
+            Assert.AreEqual(a, TestSetup.Value(feed[5], "userId"));
             Assert.AreEqual(2, Feed(a, 2).Length);
         }
 

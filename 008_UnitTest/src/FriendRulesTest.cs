@@ -61,6 +61,8 @@ namespace UnitTest
             string[] friends = new[] { b, c }.OrderBy(x => x).ToArray();
             CollectionAssert.AreEqual(friends, FriendRules.Instance.GetCurrentUserFriends().Select(u => u.UserId).OrderBy(x => x).ToArray());
             CollectionAssert.AreEqual(friends, FriendRules.Instance.GetCurrentUserFriendsBasicData().Select(u => u.UserId).OrderBy(x => x).ToArray());
+            CollectionAssert.AreEqual(friends, FriendRules.Instance.GetFriendsByUserId(a).Select(u => u.UserId).OrderBy(x => x).ToArray());
+            CollectionAssert.AreEqual(friends, ((IQueryable<User>)FriendRules.Instance.GetCurrentUserFriendsObject()).Select(u => u.UserId).OrderBy(x => x).ToArray());
             CollectionAssert.AreEqual(friends, FriendRules.Instance.GetFriendsListByUserId(a, -1).Select(u => u.UserId).OrderBy(x => x).ToArray());
             Assert.AreEqual(1, FriendRules.Instance.GetFriendsListByUserId(a, 1).Count());
             Assert.AreEqual(0, FriendRules.Instance.GetFriendsListByUserId(a, 0).Count());

@@ -49,6 +49,7 @@ namespace UnitTest
             MarkRules.Instance.AddMarkByUserId(userId);
             Assert.AreEqual(1, user.GrandTotalMark);
             Assert.AreEqual(1, user.TodayMark);
+            Assert.AreEqual(1, new LorveRelDataContext().Users.Single(u => u.UserId == userId).GrandTotalMark);
 
             user.TodayMark = 5;
             MarkRules.Instance.AddMarkByUserId(userId);

@@ -77,7 +77,9 @@ namespace UnitTest
             Assert.AreEqual("Java", user.FavoriteTechnical);
             Assert.AreEqual(1, FriendTracks(id, 2).Length);
 
+            Assert.IsFalse(UserRules.Instance.UserDetailInfoExisted(id));
             UserRules.Instance.InsertUserDetailInfo(4, 5, "公司", 1, 2, 6, "地址", "部门", 3, "100000", 1, "blog");
+            Assert.IsTrue(UserRules.Instance.UserDetailInfoExisted(id));
             UsersDetail detail = Db.UsersDetails.Single(d => d.UserId == id);
             Assert.AreEqual(1, detail.CompanyTypeId);
             Assert.AreEqual(3, detail.TitleId);
@@ -89,7 +91,9 @@ namespace UnitTest
             Assert.IsNull(user.CityId);
             Assert.AreEqual(1, FriendTracks(id, 3).Length);
 
+            Assert.IsFalse(UserRules.Instance.UserContactInfoExisted(id));
             UserRules.Instance.InsertUserContactInfo("123", "msn", "010", "139", "fax");
+            Assert.IsTrue(UserRules.Instance.UserContactInfoExisted(id));
             UserRules.Instance.UpdateUserContactInfo("456", "msn2", "020", "138", "fax2");
             UsersContact contact = Db.UsersContacts.Single(c => c.UserId == id);
             Assert.AreEqual("456", contact.QQ);

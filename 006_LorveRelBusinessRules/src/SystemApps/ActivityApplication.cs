@@ -25,7 +25,12 @@ namespace LorveRel.SystemApps
                 default:
                     return result;
             }
-            return result + string.Format("<a href='{0}'>{1}</a>", WebUtility.HtmlEncode("/activity/detail.aspx?activityId=" + parameters[0]), WebUtility.HtmlEncode(parameters[1]));
+            // 当天追加的每一对 [activityId, 活动名] 都列出，以"，"分隔
+            for (int i = 0; i + 1 < parameters.Length; i += 2)
+            {
+                result += (i == 0 ? "" : "，") + string.Format("<a href='{0}'>{1}</a>", WebUtility.HtmlEncode("/activity/detail.aspx?activityId=" + parameters[i]), WebUtility.HtmlEncode(parameters[i + 1]));
+            }
+            return result;
         }
     }
 }

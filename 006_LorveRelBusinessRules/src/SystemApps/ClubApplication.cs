@@ -14,7 +14,11 @@ namespace LorveRel.SystemApps
             switch (type)
             {
                 case 0:
-                    result = string.Format("<a href='{0}'>{1}</a>", WebUtility.HtmlEncode("/club/default.aspx?clubId=" + parameters[0]), WebUtility.HtmlEncode(parameters[1]));
+                    // 当天追加的每一对 [clubId, 部落名] 都列出，以"，"分隔
+                    for (int i = 0; i + 1 < parameters.Length; i += 2)
+                    {
+                        result += (i == 0 ? "" : "，") + string.Format("<a href='{0}'>{1}</a>", WebUtility.HtmlEncode("/club/default.aspx?clubId=" + parameters[i]), WebUtility.HtmlEncode(parameters[i + 1]));
+                    }
                     result = "加入了部落 " + result;
                     break;
             }

@@ -15,7 +15,11 @@ namespace LorveRel.SystemApps
             switch (type)
             {
                 case 0:
-                    result = string.Format("<a href='{0}'>{1}</a>", WebUtility.HtmlEncode(ApiHelper.Instance.GetUserHomepageLink(parameters[0])), WebUtility.HtmlEncode(parameters[1]));
+                    // 当天追加的每一对 [friendId, 姓名] 都列出，以"，"分隔
+                    for (int i = 0; i + 1 < parameters.Length; i += 2)
+                    {
+                        result += (i == 0 ? "" : "，") + string.Format("<a href='{0}'>{1}</a>", WebUtility.HtmlEncode(ApiHelper.Instance.GetUserHomepageLink(parameters[i])), WebUtility.HtmlEncode(parameters[i + 1]));
+                    }
                     result = "和 " + result + " 成为了好友";
                     break;
                 case 1:
