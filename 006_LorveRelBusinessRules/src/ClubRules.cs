@@ -262,7 +262,7 @@ namespace LorveRel.BusinessRules
                            authorId = topic.UserId,
                            authorUrl= ApiHelper.Instance.GetUserHomepageLink(topic.UserId),
                            lastReplyTitle = g.First().Title,
-                           lastReplyUrl = GetClubPostUrl(g.First().PostId, g.OrderBy(p => p.CreateDateTime).First().ObjectId),                           
+                           lastReplyUrl = GetClubPostUrl(g.First().PostId, topic.ObjectId),                           
                            lastReplyDateTime = GetLongDateTime(g.First().CreateDateTime),
                            lastReplyAuthor = g.First().User.FullName,    
                            lastReplyAuthorId=g.First().UserId,
