@@ -37,21 +37,25 @@ namespace LorveRel.Api
         public LorveRelApplication GetApplication(string assemblyName, string className)
         {
             // The key joins assembly and class name with "*", so each pair is created once and
-            // then shared.
+            // then shared. The pool is shared by all requests, so the check and the add are made
+            // under one lock.
             string tk = assemblyName + "*" + className;
-            if (!m_AppPool.ContainsKey(tk))
+            lock (m_AppPool)
             {
-                ObjectHandle oh = Activator.CreateInstance(assemblyName, className);
-                // If the created object is not an LorveRelApplication, this is null, and that null
-                // is cached too.
-                LorveRelApplication fa = oh.Unwrap() as LorveRelApplication;
+                if (!m_AppPool.ContainsKey(tk))
+                {
+                    ObjectHandle oh = Activator.CreateInstance(assemblyName, className);
+                    // If the created object is not an LorveRelApplication, this is null, and that null
+                    // is cached too.
+                    LorveRelApplication fa = oh.Unwrap() as LorveRelApplication;
 
-                m_AppPool.Add(tk, fa);
-                return fa;
-            }
-            else
-            {
-                return m_AppPool[tk];
+                    m_AppPool.Add(tk, fa);
+                    return fa;
+                }
+                else
+                {
+                    return m_AppPool[tk];
+                }
             }
         }
     }

@@ -304,31 +304,35 @@ namespace LorveRel.BusinessRules
 
         public void SendMail(string to, string subject, string body, bool isBodyHtml)
         {
-            MailMessage mailMessage=new MailMessage();
-            mailMessage.To.Add(to);
-            mailMessage.Subject = subject;
-            mailMessage.Body = body;
+            using (MailMessage mailMessage=new MailMessage())
+            {
+                mailMessage.To.Add(to);
+                mailMessage.Subject = subject;
+                mailMessage.Body = body;
 
-            mailMessage.IsBodyHtml = isBodyHtml;
+                mailMessage.IsBodyHtml = isBodyHtml;
             
             
             
-            // Host and port are left unset here, so they come from the application's mail settings
-            // in configuration.
-            SmtpClient smtpClient = new SmtpClient();
-            // Mono's SmtpClient takes only host, port and sender from configuration: the delivery
-            // method and pickup folder are applied here, as .NET's SmtpClient applies them.
-            System.Net.Configuration.SmtpSection smtpSettings = (System.Net.Configuration.SmtpSection)System.Configuration.ConfigurationManager.GetSection("system.net/mailSettings/smtp");
-            smtpClient.DeliveryMethod = smtpSettings.DeliveryMethod;
-            smtpClient.PickupDirectoryLocation = smtpSettings.SpecifiedPickupDirectory.PickupDirectoryLocation;
-            // No default credentials (Mono's SmtpClient doesn't support them): the named account
-            // set below is the one used for sending.
-            smtpClient.UseDefaultCredentials = false;
+                // Host and port are left unset here, so they come from the application's mail settings
+                // in configuration.
+                using (SmtpClient smtpClient = new SmtpClient())
+                {
+                    // Mono's SmtpClient takes only host, port and sender from configuration: the delivery
+                    // method and pickup folder are applied here, as .NET's SmtpClient applies them.
+                    System.Net.Configuration.SmtpSection smtpSettings = (System.Net.Configuration.SmtpSection)System.Configuration.ConfigurationManager.GetSection("system.net/mailSettings/smtp");
+                    smtpClient.DeliveryMethod = smtpSettings.DeliveryMethod;
+                    smtpClient.PickupDirectoryLocation = smtpSettings.SpecifiedPickupDirectory.PickupDirectoryLocation;
+                    // No default credentials (Mono's SmtpClient doesn't support them): the named account
+                    // set below is the one used for sending.
+                    smtpClient.UseDefaultCredentials = false;
 
-            NetworkCredential smtpUserInfo = new NetworkCredential("feedback", "<SMTP_PASSWORD>");
+                    NetworkCredential smtpUserInfo = new NetworkCredential("feedback", "<SMTP_PASSWORD>");
 
-            smtpClient.Credentials = smtpUserInfo;
-            smtpClient.Send(mailMessage);
+                    smtpClient.Credentials = smtpUserInfo;
+                    smtpClient.Send(mailMessage);
+                }
+            }
     
         }
 

@@ -1139,7 +1139,10 @@ namespace LorveRel.BusinessRules
             m_DataContext.Posts.InsertOnSubmit(p);
 
             Post pp = GetPostObjectByPostId(parentId);
-            pp.LastReplyDateTime = DateTime.Now;
+            if (pp != null)
+            {
+                pp.LastReplyDateTime = DateTime.Now;
+            }
             m_DataContext.SubmitChanges();
         }
         /// <summary>

@@ -13,8 +13,8 @@ namespace LorveRel.BusinessRules
     /// </summary>
     public class MessageRules
     {
-        private LorveRelDataContext DataContext = Data.LorveRelDataContext.Instance;
-        public LorveRelDataContext m_DataContext { get { return this.DataContext; } set { this.DataContext = value; } }
+        private LorveRelDataContext DataContext;
+        public LorveRelDataContext m_DataContext { get { return this.DataContext ?? Data.LorveRelDataContext.Instance; } set { this.DataContext = value; } }
 
         public static MessageRules Instance = new MessageRules();
 

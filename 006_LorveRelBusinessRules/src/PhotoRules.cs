@@ -196,14 +196,14 @@ namespace LorveRel.BusinessRules
                 }
                 index++;
             }
-            // A single photo has no neighbours, so both ids are 0. With no photos, both stay unset
-            // and Count is 0.
+            // A single photo has no neighbours, so both ids are 0. With no photos, or a photoId
+            // that is not among them, both stay unset.
             if (photos.Count() == 1)
             {
                 dr["PrePhotoId"] = 0;
                 dr["NextPhotoId"] = 0;
             }
-            else if (photos.Count() > 1)
+            else if (photos.Count() > 1 && index <= photos.Count())
             {
                 // Wraps around: on the newest photo, Previous is the oldest and Next is the second
                 // newest. With ids 9, 7, 4 and photoId 9, Previous is 4 and Next is 7.

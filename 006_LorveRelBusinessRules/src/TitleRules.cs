@@ -180,15 +180,19 @@ namespace LorveRel.BusinessRules
             var tUser = users.SingleOrDefault();
             if (tUser.TitleId.IndexOf('-') == -1)
             {
-                tUser.TitleId = null;
+                if (tUser.TitleId == titleId)
+                {
+                    tUser.TitleId = null;
+                }
             }
             else
             {
                 // Splits the stored list into ids, so "3-7-9" gives three entries.
                 var titles = tUser.TitleId.Split('-');
-                int num = 0;
+                int num = -1;
                 string titleIds = "";
-                // If an id occurs more than once, num keeps the index of the last match.
+                // If an id occurs more than once, num keeps the index of the last match. With no
+                // match num stays -1, and the list is rebuilt unchanged.
                 for (int i = 0; i < titles.Count(); i++)
                 {
                     if (titles[i] == titleId)

@@ -150,7 +150,7 @@ namespace LorveRel.BusinessRules
                     Application = app,
                     User = user
                 };
-                m_DataContext.Users.InsertOnSubmit(user);
+                m_DataContext.UserApplications.InsertOnSubmit(userApp);
             }
             // A single SubmitChanges runs in one transaction. The new member and everything queued
             // with it are saved together or not at all.

@@ -4,10 +4,12 @@ namespace LorveRel.Data
 {
     public partial class LorveRelDataContext
     {
+        [System.ThreadStatic]
         private static LorveRelDataContext m_Instance;
 
         /// <summary>
-        /// The shared data context of the rules, made on first use from the connection string setting.
+        /// The shared data context of the rules, one for each thread (a data context is not
+        /// thread-safe), made on first use from the connection string setting.
         /// </summary>
         public static LorveRelDataContext Instance
         {

@@ -83,6 +83,22 @@ namespace UnitTest
             LorveRelDataContext.Instance.UserApplications.InsertOnSubmit(userApp);
             ApiHelper.Instance.AddTrack(userApp, 0, new[] { "x" });
             Assert.AreEqual("", TestSetup.Value(Feed(a, 10).Single(), "text"));
+
+            // Two requests that first ask for a class at the same moment share one pool entry.
+            foreach (string className in new[] { "System.Collections.ArrayList", "System.Collections.Hashtable", "System.Collections.Queue", "System.Collections.Stack", "System.Collections.SortedList", "System.Text.StringBuilder", "System.IO.MemoryStream", "System.Random" })
+            {
+                Exception error = null;
+                Barrier start = new Barrier(2);
+                Thread[] requests = Enumerable.Range(0, 2).Select(i => new Thread(() =>
+                {
+                    start.SignalAndWait();
+                    try { LorveRelAppPool.Instance.GetApplication("mscorlib", className); }
+                    catch (Exception e) { error = e; }
+                })).ToArray();
+                Array.ForEach(requests, t => t.Start());
+                Array.ForEach(requests, t => t.Join());
+                Assert.IsNull(error);
+            }
         }
     }
 }

@@ -1,5 +1,7 @@
 using System;
+using System.Data.Linq;
 using System.Linq;
+using System.Threading;
 using LorveRel.BusinessRules;
 using LorveRel.Data;
 using LorveRel.Example;
@@ -89,6 +91,22 @@ namespace UnitTest
             Assert.AreEqual(0, MessageRules.Instance.GetCurrentUserSystemMessageCount());
             MessageRules.Instance.DeleteCurrentUserSystemMessage();
             Assert.AreEqual(0, MessageRules.Instance.GetCurrentUserSystemMessageTotalCount());
+        }
+
+        [TestMethod]
+        public void TestRequestsSaveOnlyTheirOwnChanges()
+        {
+            // Two requests on two threads: the second one's message is saved, not the first one's
+            // unsaved edit.
+            string a = MemberTest.NewMember("信庚");
+            MessageRules.Instance.SendSystemMessage(DateTime.Now, a, "一");
+            Message first = Received(a).Single();
+            first.MessageContent = "未保存";
+            Thread other = new Thread(() => MessageRules.Instance.SendSystemMessage(DateTime.Now, a, "二"));
+            other.Start();
+            other.Join();
+            LorveRelDataContext.Instance.Refresh(RefreshMode.OverwriteCurrentValues, first);
+            CollectionAssert.AreEqual(new[] { "一", "二" }, Received(a).Select(m => m.MessageContent).ToArray());
         }
     }
 }

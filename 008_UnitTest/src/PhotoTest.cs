@@ -68,6 +68,11 @@ namespace UnitTest
                 Assert.AreEqual(3, row["Count"]);
                 Assert.AreEqual("图" + (2 - i), row["Description"]);
             }
+            // A photo of another activity has no place and no neighbours here.
+            DataRow foreign = PhotoRules.Instance.GetPhotosIndex(activityId, -1).Rows[0];
+            Assert.AreEqual(DBNull.Value, foreign["CurIndex"]);
+            Assert.AreEqual(DBNull.Value, foreign["PrePhotoId"]);
+            Assert.AreEqual(3, foreign["Count"]);
 
             int single = s_Random.Next(1000000, int.MaxValue);
             DataRow one = PhotoRules.Instance.GetPhotosIndex(single, InsertPhotos(single, 1)[0]).Rows[0];

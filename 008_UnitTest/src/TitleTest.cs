@@ -52,7 +52,12 @@ namespace UnitTest
             Assert.AreEqual("3-9-11", titles());
             TitleRules.Instance.DeleteTitleToUser(userId, "11");
             Assert.AreEqual("3-9", titles());
+            // A title the member doesn't hold leaves his titles as they are.
+            TitleRules.Instance.DeleteTitleToUser(userId, "5");
+            Assert.AreEqual("3-9", titles());
             TitleRules.Instance.DeleteTitleToUser(userId, "3");
+            Assert.AreEqual("9", titles());
+            TitleRules.Instance.DeleteTitleToUser(userId, "5");
             Assert.AreEqual("9", titles());
             TitleRules.Instance.DeleteTitleToUser(userId, "9");
             Assert.IsNull(titles());
