@@ -149,7 +149,8 @@ namespace MiraLor
         private void btn_Enter_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             // The drift storyboards are not stopped here, so the images keep moving while they
-            // scale away.
+            // scale away. The button takes one click: WelcomeLeave runs once.
+            btn_Enter.IsHitTestVisible = false;
             SB_ImageRootEnter.Pause();
             WelcomeLeave();
         }
@@ -348,8 +349,8 @@ namespace MiraLor
             scaleAnimationY.To = 0;
 
             storyB.Completed += new EventHandler(LeaveSB_Completed);
-            // Resource keys must be unique, so WelcomeLeave may run only once per control, because
-            // each run adds the same "SB_Leave_" keys.
+            // Resource keys must be unique, so WelcomeLeave may run only once per control (the enter
+            // button takes one click), because each run adds the same "SB_Leave_" keys.
             LayoutRoot.Resources.Add("SB_Leave_" + name, storyB);
             m_LeaveSBList.Add(storyB);
         }

@@ -48,9 +48,12 @@ namespace MiraLor
         }
         private void OnReadCompleted(object sender, OpenReadCompletedEventArgs e)
         {
-            // e.Result throws if the request failed, so on error the list is left unchanged and
-            // Finish is never raised.
-            XElement petsXML = XElement.Load(System.Xml.XmlReader.Create(e.Result));
+            // On error the list is left unchanged and Finish is never raised.
+            if (e.Error != null)
+                return;
+            XElement petsXML;
+            using (XmlReader reader = System.Xml.XmlReader.Create(e.Result, new XmlReaderSettings { CloseInput = true }))
+                petsXML = XElement.Load(reader);
             IEnumerable<ImageUnit> petsQuery =
             from el in petsXML.DescendantsAndSelf("Customer")
             select new ImageUnit
@@ -72,7 +75,11 @@ namespace MiraLor
         }
         private void OnMoiveImgReadCompleted(object sender, OpenReadCompletedEventArgs e)
         {
-            XElement petsXML = XElement.Load(System.Xml.XmlReader.Create(e.Result));
+            if (e.Error != null)
+                return;
+            XElement petsXML;
+            using (XmlReader reader = System.Xml.XmlReader.Create(e.Result, new XmlReaderSettings { CloseInput = true }))
+                petsXML = XElement.Load(reader);
             IEnumerable<ImageUnit> petsQuery =
             from el in petsXML.DescendantsAndSelf("Customer")
             select new ImageUnit
@@ -95,7 +102,11 @@ namespace MiraLor
         }
         private void OnNewsContentReadCompleted(object sender, OpenReadCompletedEventArgs e)
         {
-            XElement petsXML = XElement.Load(System.Xml.XmlReader.Create(e.Result));
+            if (e.Error != null)
+                return;
+            XElement petsXML;
+            using (XmlReader reader = System.Xml.XmlReader.Create(e.Result, new XmlReaderSettings { CloseInput = true }))
+                petsXML = XElement.Load(reader);
             IEnumerable<NewsContent> petsQuery =
             from el in petsXML.DescendantsAndSelf("TheNews")
             select new NewsContent

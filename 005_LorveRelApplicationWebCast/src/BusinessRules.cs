@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Linq;
 using System.Linq.Expressions;
+using System.Net;
 using LorveRel.Api;
 
 namespace LorveRel.Application.WebCast
@@ -193,11 +194,11 @@ namespace LorveRel.Application.WebCast
                     {
                         if (i != parameters.Length - 1)
                         {
-                            trackText += string.Format("<a href='/WebCast/Default.aspx'>{0}</a>，", parameters[i]);
+                            trackText += string.Format("<a href='/WebCast/Default.aspx'>{0}</a>，", WebUtility.HtmlEncode(parameters[i]));
                         }
                         else
                         {
-                            trackText += string.Format("<a href='/WebCast/Default.aspx'>{0}</a> ", parameters[i]);
+                            trackText += string.Format("<a href='/WebCast/Default.aspx'>{0}</a> ", WebUtility.HtmlEncode(parameters[i]));
                         }
                     }
                     trackText = "预约了课程 " + trackText + "的直播";
@@ -208,11 +209,11 @@ namespace LorveRel.Application.WebCast
                     {
                         if (i != parameters.Length - 1)
                         {
-                            trackText += string.Format("<a href='/WebCast/Default.aspx'>{0}</a>，", parameters[i]);
+                            trackText += string.Format("<a href='/WebCast/Default.aspx'>{0}</a>，", WebUtility.HtmlEncode(parameters[i]));
                         }
                         else
                         {
-                            trackText += string.Format("<a href='/WebCast/Default.aspx'>{0}</a> ", parameters[i]);
+                            trackText += string.Format("<a href='/WebCast/Default.aspx'>{0}</a> ", WebUtility.HtmlEncode(parameters[i]));
                         }
                     }
                     trackText = "预约了课程 " + trackText + "的下载";
@@ -222,9 +223,9 @@ namespace LorveRel.Application.WebCast
                     // id, lesson name. Any type other than 0–2 returns an empty string.
                     trackText = string.Format("给好友 <a href='{0}'>{1}</a> 点播了课程 <a href='/WebCast/Default.aspx?lessonid={2}'>{3}</a>",
                         ApiHelperInstance.GetUserHomepageLink(parameters[0]),
-                        ApiHelperInstance.GetUserDataById(parameters[0]).FullName,
+                        WebUtility.HtmlEncode(ApiHelperInstance.GetUserDataById(parameters[0]).FullName),
                         parameters[1],
-                        parameters[2]);
+                        WebUtility.HtmlEncode(parameters[2]));
                     break;
             }
             return trackText;
@@ -313,10 +314,11 @@ namespace LorveRel.Application.WebCast
 
         public int GetReservationTypeByLessonId(string lessonId)
         {
-            IQueryable<Reservation> reservations = m_DataContext.Reservations.Where(rtl => rtl.LessonId == lessonId);
-            // Matches reservations of any user and type for the lesson. No row gives a null
-            // reference, and more than one makes SingleOrDefault throw.
-            return reservations.SingleOrDefault().ReservationType;
+            string userId = ApiHelperInstance.GetCurrentUserId();
+            IQueryable<Reservation> reservations = m_DataContext.Reservations.Where(rtl => rtl.LessonId == lessonId && rtl.UserId == userId);
+            // The current member's latest reservation of the lesson gives the type; with none it
+            // is 0.
+            return reservations.OrderByDescending(rtl => rtl.ReservationDateTime).Select(rtl => rtl.ReservationType).FirstOrDefault();
         }
 
 

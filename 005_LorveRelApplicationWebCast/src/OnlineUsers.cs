@@ -255,7 +255,7 @@ namespace LorveRel.Application.WebCast
         }
         public List<object> GetAllUsersForChat(string LessonId)
         {
-            List<string> tmp_List = m_LessonDic[LessonId];
+            List<string> tmp_List = GetUsersByLessonId(LessonId);
             List<object> ReturnList = new List<object>();
 
             // Only users with a chat connection are returned. Users who are present but not

@@ -77,6 +77,8 @@ namespace UnitTest
             // A member already in one lesson takes a seat in the chat of another.
             Assert.IsTrue(OnlineUsers.Instance.AddForChat(new OnlineUsers.LessonUsers(u1, other), c1));
             CollectionAssert.AreEqual(new[] { c1 }, OnlineUsers.Instance.GetAllUsersForChat(other));
+            // A lesson nobody is in has an empty chat.
+            Assert.AreEqual(0, OnlineUsers.Instance.GetAllUsersForChat(NewId()).Count);
         }
 
         [TestMethod]

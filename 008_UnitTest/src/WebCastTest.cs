@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Linq;
+using System.Net;
 using System.Threading;
 using LorveRel.Application.WebCast;
 using LorveRel.BusinessRules;
@@ -72,7 +73,7 @@ namespace UnitTest
             db.SubmitChanges();
 
             WebCastRules.Instance.ReserveLiveLesson(me, first.LessonId);
-            Assert.AreEqual("预约了课程 <a href='/WebCast/Default.aspx'>第一课</a> 的直播", FeedText(me));
+            Assert.AreEqual("预约了课程 <a href='/WebCast/Default.aspx'>第一课</a> 的直播", WebUtility.HtmlDecode(FeedText(me)));
             Reservation reservation = new GarmeZaDataContext().Reservations.Single(r => r.UserId == me);
             Assert.AreEqual(1, reservation.ReservationType);
             Assert.AreEqual(1, WebCastRules.Instance.GetReservationTypeByLessonId(first.LessonId));
@@ -82,11 +83,17 @@ namespace UnitTest
             Assert.IsTrue(again.ReservationDateTime > reservation.ReservationDateTime);
             // Another lesson on the same day joins the day's track, newest first.
             WebCastRules.Instance.ReserveLiveLesson(me, second.LessonId);
-            Assert.AreEqual("预约了课程 <a href='/WebCast/Default.aspx'>第二课</a>，<a href='/WebCast/Default.aspx'>第一课</a> 的直播", FeedText(me));
+            Assert.AreEqual("预约了课程 <a href='/WebCast/Default.aspx'>第二课</a>，<a href='/WebCast/Default.aspx'>第一课</a> 的直播", WebUtility.HtmlDecode(FeedText(me)));
 
             WebCastRules.Instance.ReserveDownloadLesson(me, first.LessonId);
-            Assert.AreEqual("预约了课程 <a href='/WebCast/Default.aspx'>第一课</a> 的下载", FeedText(me));
+            Assert.AreEqual("预约了课程 <a href='/WebCast/Default.aspx'>第一课</a> 的下载", WebUtility.HtmlDecode(FeedText(me)));
             Assert.AreEqual(2, new GarmeZaDataContext().Reservations.Count(r => r.UserId == me && r.LessonId == first.LessonId));
+            // The signed-in member's latest reservation gives the type, whoever else reserved.
+            Assert.AreEqual(2, WebCastRules.Instance.GetReservationTypeByLessonId(first.LessonId));
+            string other = TestSetup.NewMember("课程乙");
+            Assert.AreEqual(0, WebCastRules.Instance.GetReservationTypeByLessonId(first.LessonId));
+            WebCastRules.Instance.ReserveLiveLesson(other, first.LessonId);
+            Host.SignIn(me);
             WebCastRules.Instance.DeleteReservationById(reservation.ReservationId);
             Assert.AreEqual(2, WebCastRules.Instance.GetReservationTypeByLessonId(first.LessonId));
 
@@ -196,10 +203,13 @@ namespace UnitTest
             Assert.AreEqual(series1.ToString(), rules.GetAllSeries()["系列" + tag]);
 
             // A lesson played for a friend, as the friend's feed shows it.
-            string friend = TestSetup.NewMember("课程丙");
+            // The friend's name is written as text, not as markup.
+            string friend = TestSetup.NewMember("课程丙 <C#>");
             string me = TestSetup.NewMember("课程丁");
             rules.AddLessonToFriendTrack(friend, a.LessonId, 2);
-            Assert.AreEqual("给好友 <a href='/Home/Default.aspx?uid=" + friend + "'>课程丙</a> 点播了课程 <a href='/WebCast/Default.aspx?lessonid=" + a.LessonId + "'>" + tag + "A</a>", FeedText(me));
+            string text = FeedText(me);
+            Assert.AreEqual("给好友 <a href='/Home/Default.aspx?uid=" + friend + "'>课程丙 <C#></a> 点播了课程 <a href='/WebCast/Default.aspx?lessonid=" + a.LessonId + "'>" + tag + "A</a>", WebUtility.HtmlDecode(text));
+            StringAssert.Contains(text, "&lt;C#&gt;");
         }
 
         [TestMethod]

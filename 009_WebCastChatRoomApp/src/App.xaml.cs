@@ -31,8 +31,8 @@ namespace WebCastChatRoomApp
             {
                 _tiemout = "120.0";
             }
-            // In minutes, parsed with the current culture's number format.
-            page.DuplexTimeout = Convert.ToDouble(_tiemout);
+            // In minutes, written with a dot as the decimal mark whatever the culture.
+            page.DuplexTimeout = Convert.ToDouble(_tiemout, System.Globalization.CultureInfo.InvariantCulture);
 
             // The properties are set before RootVisual, so they are in place when the page's
             // Loaded handler opens the channel.
@@ -76,10 +76,10 @@ namespace WebCastChatRoomApp
             try
             {
                 string errorMsg = e.ExceptionObject.Message + e.ExceptionObject.StackTrace;
-                // Double quotes become single quotes and CRLF becomes a literal \n, so the text
-                // fits inside the double-quoted script string below. For example, a"b with a line
-                // break becomes a'b\n.
-                errorMsg = errorMsg.Replace('"', '\'').Replace("\r\n", @"\n");
+                // Backslashes are doubled, double quotes become single quotes and each line break
+                // becomes a literal \n, so the text fits inside the double-quoted script string
+                // below. For example, a"b with a line break becomes a'b\n.
+                errorMsg = errorMsg.Replace(@"\", @"\\").Replace('"', '\'').Replace("\r\n", @"\n").Replace("\n", @"\n").Replace("\r", @"\n");
 
                 // Throwing inside the page script surfaces the error through the browser's own
                 // script error reporting.

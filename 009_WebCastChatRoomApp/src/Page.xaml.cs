@@ -110,7 +110,17 @@ namespace WebCastChatRoomApp
         private void CompleteOpenFactory(IAsyncResult result)
         {
             IChannelFactory<IDuplexSessionChannel> factory = (IChannelFactory<IDuplexSessionChannel>)result.AsyncState;
-            factory.EndOpen(result);
+            try
+            {
+                factory.EndOpen(result);
+            }
+            catch (Exception)
+            {
+                // Unreachable server: the notice is shown, and the next send or heartbeat finds no
+                // open channel and connects again.
+                uiThread.Post(WriteText, "@您已经离线。");
+                return;
+            }
 
             // EndPointAddr comes from the "endpointaddr" init parameter.
             IDuplexSessionChannel channel = factory.CreateChannel(new EndpointAddress(EndPointAddr));
@@ -134,7 +144,15 @@ namespace WebCastChatRoomApp
         private void CompleteOpenChannel(IAsyncResult result)
         {
             IDuplexSessionChannel channel = (IDuplexSessionChannel)result.AsyncState;
-            channel.EndOpen(result);
+            try
+            {
+                channel.EndOpen(result);
+            }
+            catch (Exception)
+            {
+                uiThread.Post(WriteText, "@您已经离线。");
+                return;
+            }
             m_Channel = channel;
             List<string> listsend = new List<string>();
             listsend.Add(UserId);
@@ -186,9 +204,10 @@ namespace WebCastChatRoomApp
                 List<string> listsend = new List<string>();
                 listsend.Add("@您已经离线。");
                 // For an "@" notice WriteText reads only the first entry, so this second entry is
-                // never shown.
+                // never shown. This may run on a channel callback thread, so it goes through the
+                // UI context.
                 listsend.Add("NULL");
-                WriteText(listsend);
+                uiThread.Post(WriteText, listsend);
 
                 //重新连接通道
                 InitChannel();
@@ -232,17 +251,21 @@ namespace WebCastChatRoomApp
             catch (CommunicationObjectFaultedException e)
             {
                 // A faulted channel shows an expired-session notice, and no reconnect is started
-                // here.
-                TextBlock tb = new TextBlock();
-                tb.Width = 215;
-                tb.FontSize = 12;
-                tb.Text = "您的会话已过期，请重新登陆。";
-                tb.TextAlignment = TextAlignment.Center;
-                tb.HorizontalAlignment = HorizontalAlignment.Left;
-                tb.Foreground = new SolidColorBrush(Color.FromArgb(255, 52, 86, 126));
-                tb.TextWrapping = TextWrapping.Wrap;
-                tb.Margin = new Thickness(0, 0, 0, 0);
-                sp_Content.Children.Add(tb);
+                // here. This runs on a channel callback thread, so the notice is added through the
+                // UI context.
+                uiThread.Post(delegate
+                {
+                    TextBlock tb = new TextBlock();
+                    tb.Width = 215;
+                    tb.FontSize = 12;
+                    tb.Text = "您的会话已过期，请重新登陆。";
+                    tb.TextAlignment = TextAlignment.Center;
+                    tb.HorizontalAlignment = HorizontalAlignment.Left;
+                    tb.Foreground = new SolidColorBrush(Color.FromArgb(255, 52, 86, 126));
+                    tb.TextWrapping = TextWrapping.Wrap;
+                    tb.Margin = new Thickness(0, 0, 0, 0);
+                    sp_Content.Children.Add(tb);
+                }, null);
             }
         }
 
@@ -477,9 +500,9 @@ namespace WebCastChatRoomApp
 
         private void SendMessage(string text)
         {
-            // Only an open channel sends. In any other state this shows the offline notice and
-            // builds a new channel.
-            if (m_Channel.State == System.ServiceModel.CommunicationState.Opened)
+            // Only an open channel sends. In any other state, or with no channel opened yet, this
+            // shows the offline notice and builds a new channel.
+            if (m_Channel != null && m_Channel.State == System.ServiceModel.CommunicationState.Opened)
             {
                 // The SayChat body is the raw string; heartbeats use the same action with an "@"
                 // prefix.
@@ -491,8 +514,8 @@ namespace WebCastChatRoomApp
                 {
                     CompleteOnSend(res);
                 }
-                // One more receive is posted after every send.
-                ReceiveLoop(m_Channel);
+                // No receive is posted here: the one armed at join re-arms itself after each
+                // message.
             }
             else
             {
