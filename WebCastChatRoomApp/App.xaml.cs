@@ -26,13 +26,13 @@ namespace WebCastChatRoomApp
             page.UserId = e.InitParams["userid"];
             page.LessonId = e.InitParams["lessonid"]; 
             page.EndPointAddr = e.InitParams["endpointaddr"];
-            string _tiemout = e.InitParams.ContainsKey("tiemout") ? e.InitParams["tiemout"] : null;
-            if (_tiemout == null || _tiemout == "")
+            string timeout = e.InitParams.ContainsKey("tiemout") ? e.InitParams["tiemout"] : null;
+            if (timeout == null || timeout == "")
             {
-                _tiemout = "120.0";
+                timeout = "120.0";
             }
             // In minutes, written with a dot as the decimal mark whatever the culture.
-            page.DuplexTimeout = Convert.ToDouble(_tiemout, System.Globalization.CultureInfo.InvariantCulture);
+            page.DuplexTimeout = Convert.ToDouble(timeout, System.Globalization.CultureInfo.InvariantCulture);
 
             // The properties are set before RootVisual, so they are in place when the page's
             // Loaded handler opens the channel.
