@@ -85,7 +85,7 @@ namespace WebCastChatRoomApp
             element.InactivityTimeout = TimeSpan.FromMinutes(DuplexTimeout);
 
             BindingParameterCollection bpc = new BindingParameterCollection();
-            bpc.Add((PollingDuplexBindingElement)element);
+            bpc.Add(element);
 
             IChannelFactory<IDuplexSessionChannel> factory = null;
             factory = binding.BuildChannelFactory<IDuplexSessionChannel>(bpc);
