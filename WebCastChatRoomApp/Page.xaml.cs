@@ -22,7 +22,7 @@ namespace WebCastChatRoomApp
         /// Captured in UserControl_Loaded. Channel callbacks may run off the UI thread, so received
         /// messages reach WriteText through Post on this context.
         /// </summary>
-        private SynchronizationContext uiThread;
+        private SynchronizationContext uiContext;
        
         IDuplexSessionChannel m_Channel;
        
@@ -37,11 +37,11 @@ namespace WebCastChatRoomApp
         {
             // Loaded runs on the UI thread, so Current here is the UI context. It must be set
             // before InitChannel, because receive completions post through it.
-            uiThread = SynchronizationContext.Current;
+            uiContext = SynchronizationContext.Current;
 
             // A leading "@" makes WriteText show the string as a centered system notice without
             // the "@".
-            uiThread.Post(WriteText, "@正在连接...");
+            uiContext.Post(WriteText, "@正在连接...");
 
             // SB_Timer is a 30 second empty storyboard used as the heartbeat clock.
             // SB_Timer_Completed sends a heartbeat and restarts it.
@@ -118,7 +118,7 @@ namespace WebCastChatRoomApp
             {
                 // Unreachable server: the notice is shown, and the next send or heartbeat finds no
                 // open channel and connects again.
-                uiThread.Post(WriteText, "@您已经离线。");
+                uiContext.Post(WriteText, "@您已经离线。");
                 return;
             }
 
@@ -150,7 +150,7 @@ namespace WebCastChatRoomApp
             }
             catch (Exception)
             {
-                uiThread.Post(WriteText, "@您已经离线。");
+                uiContext.Post(WriteText, "@您已经离线。");
                 return;
             }
             m_Channel = channel;
@@ -207,7 +207,7 @@ namespace WebCastChatRoomApp
                 // never shown. This may run on a channel callback thread, so it goes through the
                 // UI context.
                 listsend.Add("NULL");
-                uiThread.Post(WriteText, listsend);
+                uiContext.Post(WriteText, listsend);
 
                 //重新连接通道
                 InitChannel();
@@ -240,7 +240,7 @@ namespace WebCastChatRoomApp
                     // The body is either a one-entry notice starting with "@", or five entries:
                     // avatar path, user name, profile URL, message-page path and text.
                     List<string> str = m.GetBody<List<string>>();
-                    uiThread.Post(WriteText, str);
+                    uiContext.Post(WriteText, str);
 
                     // The receive is re-armed only after a non-null message.
                     ReceiveLoop(channel);
@@ -253,7 +253,7 @@ namespace WebCastChatRoomApp
                 // A faulted channel shows an expired-session notice, and no reconnect is started
                 // here. This runs on a channel callback thread, so the notice is added through the
                 // UI context.
-                uiThread.Post(delegate
+                uiContext.Post(delegate
                 {
                     TextBlock tb = new TextBlock();
                     tb.Width = 215;
