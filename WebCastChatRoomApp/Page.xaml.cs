@@ -239,8 +239,8 @@ namespace WebCastChatRoomApp
 
                     // The body is either a one-entry notice starting with "@", or five entries:
                     // avatar path, user name, profile URL, message-page path and text.
-                    List<string> str = m.GetBody<List<string>>();
-                    uiContext.Post(WriteText, str);
+                    List<string> body = m.GetBody<List<string>>();
+                    uiContext.Post(WriteText, body);
 
                     // The receive is re-armed only after a non-null message.
                     ReceiveLoop(channel);
