@@ -309,20 +309,20 @@ namespace WebCastChatRoomApp
                 //头像
                 string imgPath = list[0];
 
-                // With no "/" in the path, sub is -1 and temp is the whole path.
-                int sub = imgPath.LastIndexOf("/");
-                string temp = imgPath.Substring(sub + 1, imgPath.Length - sub - 1);
+                // With no "/" in the path, lastSlash is -1 and fileName is the whole path.
+                int lastSlash = imgPath.LastIndexOf("/");
+                string fileName = imgPath.Substring(lastSlash + 1, imgPath.Length - lastSlash - 1);
                 // Only the default avatar is swapped to its .jpg form, e.g. "/img/default.gif"
                 // becomes "/img/default.jpg".
-                if (temp == "default.gif")
+                if (fileName == "default.gif")
                 {
                     imgPath = imgPath.Substring(0, imgPath.LastIndexOf(".")) + ".jpg";
                 }
                 // Swapping the XAP's own path for imgPath keeps the scheme, host and port of the
                 // page that served the app. imgPath therefore needs a leading "/".
-                string imgPath1 = Application.Current.Host.Source.AbsoluteUri.Replace(
+                string imgUrl = Application.Current.Host.Source.AbsoluteUri.Replace(
                     Application.Current.Host.Source.AbsolutePath, imgPath);
-                BitmapImage bitmapImage = new BitmapImage(new Uri(imgPath1, UriKind.RelativeOrAbsolute));
+                BitmapImage bitmapImage = new BitmapImage(new Uri(imgUrl, UriKind.RelativeOrAbsolute));
                 if (bitmapImage != null)
                 {
                     Image img = new Image();
