@@ -201,13 +201,13 @@ namespace WebCastChatRoomApp
             }
             catch (Exception e)
             {
-                List<string> listsend = new List<string>();
-                listsend.Add("@您已经离线。");
+                List<string> notice = new List<string>();
+                notice.Add("@您已经离线。");
                 // For an "@" notice WriteText reads only the first entry, so this second entry is
                 // never shown. This may run on a channel callback thread, so it goes through the
                 // UI context.
-                listsend.Add("NULL");
-                uiContext.Post(WriteText, listsend);
+                notice.Add("NULL");
+                uiContext.Post(WriteText, notice);
 
                 //重新连接通道
                 InitChannel();
@@ -519,10 +519,10 @@ namespace WebCastChatRoomApp
             }
             else
             {
-                List<string> listsend = new List<string>();
-                listsend.Add("@您已经离线。");
-                listsend.Add("NULL");
-                WriteText(listsend);
+                List<string> notice = new List<string>();
+                notice.Add("@您已经离线。");
+                notice.Add("NULL");
+                WriteText(notice);
 
                 //重新连接通道
                 InitChannel();
