@@ -26,7 +26,7 @@ namespace WebCastChatRoomApp
        
         IDuplexSessionChannel m_Channel;
        
-        IAsyncResult result_forclose;
+        IAsyncResult lastReceiveResult;
         
         public Page()
         {
@@ -245,7 +245,7 @@ namespace WebCastChatRoomApp
                     // The receive is re-armed only after a non-null message.
                     ReceiveLoop(channel);
                 }
-                result_forclose = result;
+                lastReceiveResult = result;
 
             }
             catch (CommunicationObjectFaultedException e)
