@@ -39,22 +39,22 @@ namespace LorveRel.Api
             // The key joins assembly and class name with "*", so each pair is created once and
             // then shared. The pool is shared by all requests, so the check and the add are made
             // under one lock.
-            string tk = assemblyName + "*" + className;
+            string key = assemblyName + "*" + className;
             lock (m_AppPool)
             {
-                if (!m_AppPool.ContainsKey(tk))
+                if (!m_AppPool.ContainsKey(key))
                 {
-                    ObjectHandle oh = Activator.CreateInstance(assemblyName, className);
+                    ObjectHandle handle = Activator.CreateInstance(assemblyName, className);
                     // If the created object is not an LorveRelApplication, this is null, and that null
                     // is cached too.
-                    LorveRelApplication fa = oh.Unwrap() as LorveRelApplication;
+                    LorveRelApplication application = handle.Unwrap() as LorveRelApplication;
 
-                    m_AppPool.Add(tk, fa);
-                    return fa;
+                    m_AppPool.Add(key, application);
+                    return application;
                 }
                 else
                 {
-                    return m_AppPool[tk];
+                    return m_AppPool[key];
                 }
             }
         }
