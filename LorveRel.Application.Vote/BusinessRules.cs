@@ -197,11 +197,10 @@ namespace LorveRel.Application.Vote
                 votes.Add(ovs.Item.Vote);
             }
 
-            var vv = (from v in votes
+            return (from v in votes
                       where v.IsEnable
                       orderby v.StartDateTime descending
                       select v).Distinct(new VoteComparer()).Skip(beginId).Take(pageSize).ToList();
-            return vv;
         }
 
         /// <summary>
@@ -290,8 +289,7 @@ namespace LorveRel.Application.Vote
                 }
             }
 
-            List<Vote> finVote = votes.Where<Vote>(v => v.IsEnable).OrderByDescending(v => v.StartDateTime).Skip(beginId).Take(pageSize).ToList();
-            return finVote;
+            return votes.Where<Vote>(v => v.IsEnable).OrderByDescending(v => v.StartDateTime).Skip(beginId).Take(pageSize).ToList();
         }
 
         #endregion
@@ -444,12 +442,10 @@ namespace LorveRel.Application.Vote
         /// <returns></returns>
         public IEnumerable<Item> GetItemsByVoteId(int voteId)
         {
-            var itemlist = from i
+            return from i
                         in m_DataContext.Items
                            where i.VoteId == voteId
                            select i;
-
-            return itemlist;
         }
 
         #endregion
@@ -570,24 +566,20 @@ namespace LorveRel.Application.Vote
 
         public IEnumerable<VoteMessage> GetVoteTopicMessage(int voteid)
         {
-            var query = (from vm
+            return (from vm
                             in m_DataContext.VoteMessages
                         where vm.MessageId == vm.ParentId && vm.VoteId == voteid
                         orderby vm.CreateDateTime descending
                         select vm);
-
-            return query;
         }
 
         public IEnumerable<VoteMessage> GetVoteReplyMessageByParentId(int voteid, int parentid)
         {
-            var query = (from vm
+            return (from vm
                             in m_DataContext.VoteMessages
                         where vm.ParentId == parentid && vm.VoteId == voteid && vm.MessageId != vm.ParentId
                         orderby vm.CreateDateTime
                         select vm);
-
-            return query;
         }
 
         /// <summary>
