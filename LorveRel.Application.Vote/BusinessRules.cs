@@ -95,11 +95,11 @@ namespace LorveRel.Application.Vote
                                                           where vote.UserId == userId
                                                           select vote).ToList();
 
-            var OV = m_DataContext.User_Votes.Where(it => it.UserId == userId) as IEnumerable<LorveRel.Application.Vote.User_Vote>;
+            var userVotes = m_DataContext.User_Votes.Where(it => it.UserId == userId);
 
-            foreach (var ovs in OV)
+            foreach (var userVote in userVotes)
             {
-                votes.Add(ovs.Item.Vote);
+                votes.Add(userVote.Item.Vote);
             }
 
 
@@ -121,12 +121,12 @@ namespace LorveRel.Application.Vote
                                                           where vote.UserId == userId
                                                           select vote).ToList();
 
-            var OV = m_DataContext.User_Votes.Where(it => it.UserId == userId) as IEnumerable<LorveRel.Application.Vote.User_Vote>;
+            var userVotes = m_DataContext.User_Votes.Where(it => it.UserId == userId);
             
   
-            foreach(var ovs in OV)
+            foreach(var userVote in userVotes)
             {
-                votes.Add(ovs.Item.Vote);
+                votes.Add(userVote.Item.Vote);
             }
 
             if (isEnd)
@@ -154,12 +154,12 @@ namespace LorveRel.Application.Vote
                                                           where vote.UserId == userId
                                                           select vote).ToList();
 
-            var OV = m_DataContext.User_Votes.Where(it => it.UserId == userId) as IEnumerable<LorveRel.Application.Vote.User_Vote>;
+            var userVotes = m_DataContext.User_Votes.Where(it => it.UserId == userId);
 
 
-            foreach (var ovs in OV)
+            foreach (var userVote in userVotes)
             {
-                votes.Add(ovs.Item.Vote);
+                votes.Add(userVote.Item.Vote);
             }
 
             if (isEnd)
@@ -189,12 +189,12 @@ namespace LorveRel.Application.Vote
                                                           where vote.UserId == userId
                                                           select vote).ToList();
 
-            var OV = m_DataContext.User_Votes.Where(it => it.UserId == userId) as IEnumerable<LorveRel.Application.Vote.User_Vote>;
+            var userVotes = m_DataContext.User_Votes.Where(it => it.UserId == userId);
 
 
-            foreach (var ovs in OV)
+            foreach (var userVote in userVotes)
             {
-                votes.Add(ovs.Item.Vote);
+                votes.Add(userVote.Item.Vote);
             }
 
             return (from v in votes
