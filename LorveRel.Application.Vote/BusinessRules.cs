@@ -497,7 +497,7 @@ namespace LorveRel.Application.Vote
         /// <returns></returns>
         public List<VoteUserData> GetPeopleInVote(int voteId)
         {
-            IEnumerable<VoteUserData> userIds = from uv
+            IEnumerable<VoteUserData> voters = from uv
                               in m_DataContext.User_Votes
                           where uv.Item.VoteId == voteId
                           select new VoteUserData
@@ -507,7 +507,7 @@ namespace LorveRel.Application.Vote
                               UserId = uv.UserId
                           };
 
-            return userIds.Distinct<VoteUserData>(new VoteUserDataComparer()).OrderByDescending(vd => vd.VoteDateTime).ToList<VoteUserData>();
+            return voters.Distinct<VoteUserData>(new VoteUserDataComparer()).OrderByDescending(vd => vd.VoteDateTime).ToList<VoteUserData>();
         }
 
         /// <summary>
