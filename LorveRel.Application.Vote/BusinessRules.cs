@@ -95,11 +95,11 @@ namespace LorveRel.Application.Vote
                                                           where vote.UserId == userId
                                                           select vote).ToList();
 
-            var OV = m_DataContext.User_Votes.Where(it => it.UserId == userId) as IEnumerable<LorveRel.Application.Vote.User_Vote>;
+            var userVotes = m_DataContext.User_Votes.Where(it => it.UserId == userId);
 
-            foreach (var ovs in OV)
+            foreach (var userVote in userVotes)
             {
-                votes.Add(ovs.Item.Vote);
+                votes.Add(userVote.Item.Vote);
             }
 
 
@@ -121,12 +121,12 @@ namespace LorveRel.Application.Vote
                                                           where vote.UserId == userId
                                                           select vote).ToList();
 
-            var OV = m_DataContext.User_Votes.Where(it => it.UserId == userId) as IEnumerable<LorveRel.Application.Vote.User_Vote>;
+            var userVotes = m_DataContext.User_Votes.Where(it => it.UserId == userId);
             
   
-            foreach(var ovs in OV)
+            foreach(var userVote in userVotes)
             {
-                votes.Add(ovs.Item.Vote);
+                votes.Add(userVote.Item.Vote);
             }
 
             if (isEnd)
@@ -154,12 +154,12 @@ namespace LorveRel.Application.Vote
                                                           where vote.UserId == userId
                                                           select vote).ToList();
 
-            var OV = m_DataContext.User_Votes.Where(it => it.UserId == userId) as IEnumerable<LorveRel.Application.Vote.User_Vote>;
+            var userVotes = m_DataContext.User_Votes.Where(it => it.UserId == userId);
 
 
-            foreach (var ovs in OV)
+            foreach (var userVote in userVotes)
             {
-                votes.Add(ovs.Item.Vote);
+                votes.Add(userVote.Item.Vote);
             }
 
             if (isEnd)
@@ -189,19 +189,18 @@ namespace LorveRel.Application.Vote
                                                           where vote.UserId == userId
                                                           select vote).ToList();
 
-            var OV = m_DataContext.User_Votes.Where(it => it.UserId == userId) as IEnumerable<LorveRel.Application.Vote.User_Vote>;
+            var userVotes = m_DataContext.User_Votes.Where(it => it.UserId == userId);
 
 
-            foreach (var ovs in OV)
+            foreach (var userVote in userVotes)
             {
-                votes.Add(ovs.Item.Vote);
+                votes.Add(userVote.Item.Vote);
             }
 
-            var vv = (from v in votes
+            return (from v in votes
                       where v.IsEnable
                       orderby v.StartDateTime descending
                       select v).Distinct(new VoteComparer()).Skip(beginId).Take(pageSize).ToList();
-            return vv;
         }
 
         /// <summary>
@@ -290,8 +289,7 @@ namespace LorveRel.Application.Vote
                 }
             }
 
-            List<Vote> finVote = votes.Where<Vote>(v => v.IsEnable).OrderByDescending(v => v.StartDateTime).Skip(beginId).Take(pageSize).ToList();
-            return finVote;
+            return votes.Where<Vote>(v => v.IsEnable).OrderByDescending(v => v.StartDateTime).Skip(beginId).Take(pageSize).ToList();
         }
 
         #endregion
@@ -444,12 +442,10 @@ namespace LorveRel.Application.Vote
         /// <returns></returns>
         public IEnumerable<Item> GetItemsByVoteId(int voteId)
         {
-            var itemlist = from i
+            return from i
                         in m_DataContext.Items
                            where i.VoteId == voteId
                            select i;
-
-            return itemlist;
         }
 
         #endregion
@@ -501,7 +497,7 @@ namespace LorveRel.Application.Vote
         /// <returns></returns>
         public List<VoteUserData> GetPeopleInVote(int voteId)
         {
-            IEnumerable<VoteUserData> userIds = from uv
+            IEnumerable<VoteUserData> voters = from uv
                               in m_DataContext.User_Votes
                           where uv.Item.VoteId == voteId
                           select new VoteUserData
@@ -511,7 +507,7 @@ namespace LorveRel.Application.Vote
                               UserId = uv.UserId
                           };
 
-            return userIds.Distinct<VoteUserData>(new VoteUserDataComparer()).OrderByDescending(vd => vd.VoteDateTime).ToList<VoteUserData>();
+            return voters.Distinct<VoteUserData>(new VoteUserDataComparer()).OrderByDescending(vd => vd.VoteDateTime).ToList<VoteUserData>();
         }
 
         /// <summary>
@@ -570,24 +566,20 @@ namespace LorveRel.Application.Vote
 
         public IEnumerable<VoteMessage> GetVoteTopicMessage(int voteid)
         {
-            var query = (from vm
+            return (from vm
                             in m_DataContext.VoteMessages
                         where vm.MessageId == vm.ParentId && vm.VoteId == voteid
                         orderby vm.CreateDateTime descending
                         select vm);
-
-            return query;
         }
 
         public IEnumerable<VoteMessage> GetVoteReplyMessageByParentId(int voteid, int parentid)
         {
-            var query = (from vm
+            return (from vm
                             in m_DataContext.VoteMessages
                         where vm.ParentId == parentid && vm.VoteId == voteid && vm.MessageId != vm.ParentId
                         orderby vm.CreateDateTime
                         select vm);
-
-            return query;
         }
 
         /// <summary>
