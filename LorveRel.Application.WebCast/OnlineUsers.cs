@@ -36,7 +36,7 @@ namespace LorveRel.Application.WebCast
         /// Key : Client物件
         /// Value : 以UserId與LessonId的組成的字串
         /// </summary>
-        private Dictionary<object, string> m_ChatRoomDic_2 = new Dictionary<object, string>();
+        private Dictionary<object, string> m_ClientDic = new Dictionary<object, string>();
 
         /// <summary>
         /// Key : lessonId
@@ -160,7 +160,7 @@ namespace LorveRel.Application.WebCast
 
             if (m_ChatRoomDic.ContainsKey(key))
             {
-                m_ChatRoomDic_2.Remove(m_ChatRoomDic[key]);
+                m_ClientDic.Remove(m_ChatRoomDic[key]);
                 m_ChatRoomDic.Remove(key);
             }
 
@@ -198,10 +198,10 @@ namespace LorveRel.Application.WebCast
 
             // A connection already bound to a seat cannot be bound to a second seat; that case
             // returns false.
-            if (!m_ChatRoomDic.ContainsKey(key) && !m_ChatRoomDic_2.ContainsKey(obj))
+            if (!m_ChatRoomDic.ContainsKey(key) && !m_ClientDic.ContainsKey(obj))
             {
                 m_ChatRoomDic.Add(key, obj);
-                m_ChatRoomDic_2.Add(obj, key);
+                m_ClientDic.Add(obj, key);
                 // Add runs only when the user is not tracked in this lesson yet.
                 if (!GetLessonsByUserId(lu.UserId).Contains(lu.LessonId))
                 {
@@ -209,7 +209,7 @@ namespace LorveRel.Application.WebCast
                 }
                 return true;
             }
-            else if (m_ChatRoomDic.ContainsKey(key) && !m_ChatRoomDic_2.ContainsKey(obj))
+            else if (m_ChatRoomDic.ContainsKey(key) && !m_ClientDic.ContainsKey(obj))
             {
                 // The same seat is reconnecting on a new connection. The old connection's reverse
                 // entry is found by value and removed, so each seat keeps a single connection.
@@ -217,18 +217,18 @@ namespace LorveRel.Application.WebCast
 
                 // The keys are copied to a list before the scan because the loop removes from the
                 // dictionary. The scan is linear in the number of connections.
-                List<object> key_list1 = m_ChatRoomDic_2.Keys.ToList();
+                List<object> clients = m_ClientDic.Keys.ToList();
                 
-                for (int i = 0; i < key_list1.Count; i++)
+                for (int i = 0; i < clients.Count; i++)
                 {
-                    if (m_ChatRoomDic_2[key_list1[i]] == key)
+                    if (m_ClientDic[clients[i]] == key)
                     {
-                        m_ChatRoomDic_2.Remove(key_list1[i]);
+                        m_ClientDic.Remove(clients[i]);
                         break;
                     }
                 }
 
-                m_ChatRoomDic_2.Add(obj, key);
+                m_ClientDic.Add(obj, key);
                 if (!GetLessonsByUserId(lu.UserId).Contains(lu.LessonId))
                 {
                     this.Add(lu.UserId, lu.LessonId);
@@ -243,11 +243,11 @@ namespace LorveRel.Application.WebCast
             string key = lu.UserId + "@" + lu.LessonId;
 
             // ContainsValue scans every connection, so this check is linear.
-            if (m_ChatRoomDic.ContainsKey(key) && m_ChatRoomDic_2.ContainsValue(key))
+            if (m_ChatRoomDic.ContainsKey(key) && m_ClientDic.ContainsValue(key))
             {
                 object obj = m_ChatRoomDic[key];
                 m_ChatRoomDic.Remove(key);
-                m_ChatRoomDic_2.Remove(obj);
+                m_ClientDic.Remove(obj);
                 return true;
             }
             else
@@ -272,13 +272,13 @@ namespace LorveRel.Application.WebCast
         }
         public LessonUsers GetLessonUsersByClient(object obj)
         {
-            if (!m_ChatRoomDic_2.ContainsKey(obj))
+            if (!m_ClientDic.ContainsKey(obj))
             {
                 return null;
             }
             else
             {
-                string key = m_ChatRoomDic_2[obj];
+                string key = m_ClientDic[obj];
                 // For example, "u1@L7" gives userId "u1" and lessonId "L7".
                 int index = key.IndexOf("@");
                 string userId = key.Substring(0, index);
