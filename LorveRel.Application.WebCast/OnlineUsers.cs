@@ -255,14 +255,14 @@ namespace LorveRel.Application.WebCast
         }
         public List<object> GetAllUsersForChat(string LessonId)
         {
-            List<string> tmp_List = GetUsersByLessonId(LessonId);
+            List<string> userIds = GetUsersByLessonId(LessonId);
             List<object> ReturnList = new List<object>();
 
             // Only users with a chat connection are returned. Users who are present but not
             // connected to chat are skipped.
-            for (int i = 0; i < tmp_List.Count; i++)
+            for (int i = 0; i < userIds.Count; i++)
             {
-                string key = tmp_List[i] + "@" + LessonId;
+                string key = userIds[i] + "@" + LessonId;
                 if (m_ChatRoomDic.ContainsKey(key))
                 {
                     ReturnList.Add(m_ChatRoomDic[key]);
