@@ -283,8 +283,7 @@ namespace LorveRel.Application.WebCast
                 int index = key.IndexOf("@");
                 string userId = key.Substring(0, index);
                 string lessonId = key.Substring(index + 1, key.Length - index - 1);
-                LessonUsers tmplu = new LessonUsers(userId, lessonId);
-                return tmplu;
+                return new LessonUsers(userId, lessonId);
             }
         }
         public bool IsContentLessonUser(LessonUsers lu)
