@@ -307,8 +307,7 @@ namespace LorveRel.Application.WebCast
 
         public IQueryable<Lesson> GetAllLessons()
         {
-            IQueryable<Lesson> lessons = m_DataContext.Lessons.Where(al => al.IsDelete == false).OrderByDescending(al => al.EpisodeTime);
-            return lessons;
+            return m_DataContext.Lessons.Where(al => al.IsDelete == false).OrderByDescending(al => al.EpisodeTime);
         }
 
 
