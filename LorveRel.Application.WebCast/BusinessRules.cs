@@ -454,9 +454,9 @@ namespace LorveRel.Application.WebCast
         }
 
 
-        public string GetLessonSeriesNameByAttValId(int attValId, string calAttId)
+        public string GetLessonSeriesNameByAttValId(int attValId, string attCatId)
         {
-            IEnumerable<Attribute> result = m_DataContext.Attributes.Where(s => s.attValId == attValId && s.attCatId == calAttId);
+            IEnumerable<Attribute> result = m_DataContext.Attributes.Where(s => s.attValId == attValId && s.attCatId == attCatId);
             // An empty string is returned both when no attribute matches and when several match,
             // because SingleOrDefault throws on duplicates.
             try
