@@ -537,18 +537,18 @@ namespace LorveRel.Application.WebCast
         /// <returns></returns>
         public string GetLessonProductByLessonId(string Id)
         {
-            string temp;
+            string product;
             try
             {
                 // Empty string when the lesson is missing or has no "Products" attribute value.
-                temp = m_DataContext.Attributes.Where(p => p.attValId == m_DataContext.Lessons.Where(l => l.LessonId.Equals(Id) && l.IsDelete == false).Select(l => l.ProductsAttValId).First())
+                product = m_DataContext.Attributes.Where(p => p.attValId == m_DataContext.Lessons.Where(l => l.LessonId.Equals(Id) && l.IsDelete == false).Select(l => l.ProductsAttValId).First())
                          .Where(p => p.attCatDescription.Equals("Products")).Select(p => p.attValDescription).First();
             }
             catch (Exception)
             {
                 return string.Empty;
             }
-            return temp;
+            return product;
         }
 
 
@@ -612,15 +612,15 @@ namespace LorveRel.Application.WebCast
         {
             IEnumerable<Lesson> results = m_DataContext.Lessons.Where(ls => ls.IsDelete == false);
 
-            List<string> tmp = new List<string>();
+            List<string> trainers = new List<string>();
             // "全部" comes first and doubles as the no-filter value for the Trainer key. Speakers
             // are added once per lesson, so repeats and nulls can appear.
-            tmp.Add("全部");
+            trainers.Add("全部");
             foreach (Lesson l in results)
             {
-                tmp.Add(l.Speaker);
+                trainers.Add(l.Speaker);
             }
-            return tmp;
+            return trainers;
         }
 
 
@@ -628,14 +628,14 @@ namespace LorveRel.Application.WebCast
         {
             //这个函数实际上是根据"Series"属性（60301）得到所有系列
             IEnumerable<Attribute> results = m_DataContext.Attributes.Where(s => s.attCatId == "60301").OrderByDescending(s => s.attValDescription);
-            SortedDictionary<string, string> tmp = new SortedDictionary<string, string>();
+            SortedDictionary<string, string> series = new SortedDictionary<string, string>();
             foreach (Attribute a in results)
             {
                 // Keyed by description, so two series with the same description make Add throw.
                 // Entries come out in ascending key order whatever order the query used.
-                tmp.Add(a.attValDescription.ToString(), a.attValId.ToString());
+                series.Add(a.attValDescription.ToString(), a.attValId.ToString());
             }
-            return tmp;
+            return series;
         }
 
 
@@ -659,16 +659,16 @@ namespace LorveRel.Application.WebCast
             var result = from x in distinct
                          group x by x.UserId;
 
-            List<Visited> tmp = new List<Visited>();
+            List<Visited> visiteds = new List<Visited>();
 
             foreach (var group in result)
             {
                 foreach (var element in group)
                 {
-                    tmp.Add(element);
+                    visiteds.Add(element);
                 }
             }
-            return tmp;
+            return visiteds;
         }
 
         #endregion
