@@ -18,7 +18,7 @@ namespace MiraLor
         #region object
         public static XmlHelper GetInstance()
         {
-            return m_GetInstance;
+            return m_Instance;
         }
 
 
@@ -51,11 +51,11 @@ namespace MiraLor
             // On error the list is left unchanged and Finish is never raised.
             if (e.Error != null)
                 return;
-            XElement petsXML;
+            XElement root;
             using (XmlReader reader = System.Xml.XmlReader.Create(e.Result, new XmlReaderSettings { CloseInput = true }))
-                petsXML = XElement.Load(reader);
-            IEnumerable<ImageUnit> petsQuery =
-            from el in petsXML.DescendantsAndSelf("Customer")
+                root = XElement.Load(reader);
+            IEnumerable<ImageUnit> units =
+            from el in root.DescendantsAndSelf("Customer")
             select new ImageUnit
             {
                 // Every Customer element, including the root if it has that name, must carry Pic
@@ -63,7 +63,7 @@ namespace MiraLor
                 Source = el.Attribute("Pic").Value,
                 Content = el.Attribute("Content").Value
             };
-            this.ImageUnitList = petsQuery.ToList();
+            this.ImageUnitList = units.ToList();
             DoingFinish();
         }
 
@@ -77,11 +77,11 @@ namespace MiraLor
         {
             if (e.Error != null)
                 return;
-            XElement petsXML;
+            XElement root;
             using (XmlReader reader = System.Xml.XmlReader.Create(e.Result, new XmlReaderSettings { CloseInput = true }))
-                petsXML = XElement.Load(reader);
-            IEnumerable<ImageUnit> petsQuery =
-            from el in petsXML.DescendantsAndSelf("Customer")
+                root = XElement.Load(reader);
+            IEnumerable<ImageUnit> units =
+            from el in root.DescendantsAndSelf("Customer")
             select new ImageUnit
             {
                 // Movie entries also require Pic2 and Link.
@@ -90,7 +90,7 @@ namespace MiraLor
                 Source2 = el.Attribute("Pic2").Value,
                 Link = el.Attribute("Link").Value
             };
-            this.MoiveImageUnitList = petsQuery.ToList();
+            this.MoiveImageUnitList = units.ToList();
             DoingMoiveImgFinish();
         }
 
@@ -104,17 +104,17 @@ namespace MiraLor
         {
             if (e.Error != null)
                 return;
-            XElement petsXML;
+            XElement root;
             using (XmlReader reader = System.Xml.XmlReader.Create(e.Result, new XmlReaderSettings { CloseInput = true }))
-                petsXML = XElement.Load(reader);
-            IEnumerable<NewsContent> petsQuery =
-            from el in petsXML.DescendantsAndSelf("TheNews")
+                root = XElement.Load(reader);
+            IEnumerable<NewsContent> news =
+            from el in root.DescendantsAndSelf("TheNews")
             select new NewsContent
             {
                 // Every TheNews element must have a Content attribute.
                 content = el.Attribute("Content").Value
             };
-            this.NewsList = petsQuery.ToList();
+            this.NewsList = news.ToList();
             DoingNewsFinish();
         }
         #endregion
@@ -161,7 +161,7 @@ namespace MiraLor
         }
         #endregion
         #region param
-        private static XmlHelper m_GetInstance = new XmlHelper();
+        private static XmlHelper m_Instance = new XmlHelper();
         #endregion
     }
     public class NewsContent
