@@ -143,11 +143,11 @@ namespace MiraLor {
         private void Image_MouseEnter(object sender, MouseEventArgs e) {
             Image img = (Image)sender;
 
-            String ss = ((BitmapImage)img.Source).UriSource.ToString();
-            int i = ss.LastIndexOf(".");
-            String ss2 = ss.Substring(0, i) + "_h" + ss.Substring(i, ss.Length - i); ;
+            String sourceUri = ((BitmapImage)img.Source).UriSource.ToString();
+            int i = sourceUri.LastIndexOf(".");
+            String source = sourceUri.Substring(0, i) + "_h" + sourceUri.Substring(i, sourceUri.Length - i); ;
 
-            img.Source = new BitmapImage(new Uri(ss2, UriKind.Relative));
+            img.Source = new BitmapImage(new Uri(source, UriKind.Relative));
 
 
         }
@@ -159,10 +159,10 @@ namespace MiraLor {
         private void Image_MouseLeave(object sender, MouseEventArgs e) {
             Image img = (Image)sender;
 
-            String ss = ((BitmapImage)img.Source).UriSource.ToString();
-            int i = ss.LastIndexOf(".");
-            String ss2 = ss.Substring(0, i - 2) + ss.Substring(i, ss.Length - i); ;
-            img.Source = new BitmapImage(new Uri(ss2, UriKind.Relative));
+            String sourceUri = ((BitmapImage)img.Source).UriSource.ToString();
+            int i = sourceUri.LastIndexOf(".");
+            String source = sourceUri.Substring(0, i - 2) + sourceUri.Substring(i, sourceUri.Length - i); ;
+            img.Source = new BitmapImage(new Uri(source, UriKind.Relative));
         }
 
         #endregion
