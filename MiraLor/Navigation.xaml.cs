@@ -261,7 +261,7 @@ namespace MiraLor {
         private void Navigation_NewsFinish(object sender, EventArgs e) {
             // Shows only the last item of NewsList and expects at least one. "\\n" is a backslash
             // followed by n, so a literal \n in the XML text becomes a line break.
-            String str = XmlHelper.GetInstance().NewsList[XmlHelper.GetInstance().NewsList.Count-1].content.ToString();
+            String str = XmlHelper.GetInstance().NewsList[XmlHelper.GetInstance().NewsList.Count-1].content;
             str=str.Replace("\\n",Environment.NewLine);
             this.tb_Content.Text = str;
           
