@@ -130,33 +130,33 @@ namespace MiraLor
             // ones.
             if(curImage == img)
                 return;
-            MatchTabState m_Tmp = MatchInfo.MatchTabState.Error;
+            MatchTabState clickedState = MatchInfo.MatchTabState.Error;
             if (curImage == img_MatchInfo)
             {
-                m_Tmp = MatchTabState.MatchInfo;
+                clickedState = MatchTabState.MatchInfo;
             }
             if (curImage == img_PraiseConfig)
             {
-                m_Tmp = MatchTabState.PraiseConfig;
+                clickedState = MatchTabState.PraiseConfig;
             }
             if (curImage == img_MatchProgress)
             {
-                m_Tmp = MatchTabState.MatchProgress;
+                clickedState = MatchTabState.MatchProgress;
             }
             if (curImage == img_MatchRange)
             {
-                m_Tmp = MatchTabState.MatchRange;
+                clickedState = MatchTabState.MatchRange;
             }
             if (curImage == img_UpdateOrder)
             {
-                m_Tmp = MatchTabState.UpdateOrder;
+                clickedState = MatchTabState.UpdateOrder;
             }
-            if (m_Tmp == MatchTabState.Error)
+            if (clickedState == MatchTabState.Error)
             {
                 return;
             }
             // TabState must be set before InitMatchTabContent, which reads the stored field.
-            this.TabState = m_Tmp;
+            this.TabState = clickedState;
             this.ImageTabClickEnter(curImage);
             this.ImageTabClickLeave(img);
             this.InitMatchTabContent(m_MatchTabState);
