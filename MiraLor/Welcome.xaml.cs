@@ -286,12 +286,12 @@ namespace MiraLor
         }
 
         //创建进入动画
-        public void CreatEnterStroyBoard(string name,FrameworkElement sender)
+        public void CreatEnterStroyBoard(string name,FrameworkElement element)
         {
             DoubleAnimation scaleAnimationX = new DoubleAnimation();//出现的Image是从Scale（0.0，0.0）Scale(1.0，1.0)
             DoubleAnimation scaleAnimationY = new DoubleAnimation();
             // Wider elements take longer: at 80 per second, width 80 gives 1 s.
-            double duration = sender.Width / m_Speed;//计算出每个Image的执行时间;
+            double duration = element.Width / m_Speed;//计算出每个Image的执行时间;
 
             Duration durationTiem = new Duration(TimeSpan.FromSeconds(duration));
             scaleAnimationX.Duration = durationTiem;
@@ -307,8 +307,8 @@ namespace MiraLor
             storyB.Children.Add(scaleAnimationX);
             storyB.Children.Add(scaleAnimationY);
 
-            Storyboard.SetTarget(scaleAnimationX, sender);
-            Storyboard.SetTarget(scaleAnimationY, sender);
+            Storyboard.SetTarget(scaleAnimationX, element);
+            Storyboard.SetTarget(scaleAnimationY, element);
 
             // Index [0] relies on the ScaleTransform being the first child of each element's
             // TransformGroup in the XAML.
@@ -325,11 +325,11 @@ namespace MiraLor
         }
 
         //创建离开动画
-        public void CreatLeaveStroyBoard(string name,FrameworkElement sender)
+        public void CreatLeaveStroyBoard(string name,FrameworkElement element)
         {
             DoubleAnimation scaleAnimationX = new DoubleAnimation();
             DoubleAnimation scaleAnimationY = new DoubleAnimation();
-            double duration = sender.Width / m_Speed;
+            double duration = element.Width / m_Speed;
             Duration durationTiem = new Duration(TimeSpan.FromSeconds(duration));
             scaleAnimationX.Duration = durationTiem;
             scaleAnimationY.Duration = durationTiem;
@@ -340,8 +340,8 @@ namespace MiraLor
             storyB.Children.Add(scaleAnimationX);
             storyB.Children.Add(scaleAnimationY);
 
-            Storyboard.SetTarget(scaleAnimationX, sender);
-            Storyboard.SetTarget(scaleAnimationY, sender);
+            Storyboard.SetTarget(scaleAnimationX, element);
+            Storyboard.SetTarget(scaleAnimationY, element);
 
             Storyboard.SetTargetProperty(scaleAnimationX, new PropertyPath("(UIElement.RenderTransform).(TransformGroup.Children)[0].(ScaleTransform.ScaleX)"));
             Storyboard.SetTargetProperty(scaleAnimationY, new PropertyPath("(UIElement.RenderTransform).(TransformGroup.Children)[0].(ScaleTransform.ScaleY)"));
