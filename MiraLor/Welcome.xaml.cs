@@ -173,14 +173,14 @@ namespace MiraLor
         }
 
         //创建storyboard
-        public void CreatStoryBoard(string storyboardName, string myXamlElement, double left, double top, FrameworkElement element)
+        public void CreatStoryBoard(string storyboardName, string targetName, double left, double top, FrameworkElement element)
         {
             // Builds the same kind of random drift as CompleteStoryBoard, but from a XAML string,
             // with frames every 0.5 s over 2 s and RepeatBehavior Forever.
             string xaml = "<Storyboard xmlns=\"http://schemas.microsoft.com/winfx/2006/xaml/presentation\" \r\n" +
                     "                          xmlns:x=\"http://schemas.microsoft.com/winfx/2006/xaml\" \r\n" +
                     "                          x:Name=\"" + storyboardName + "\">\r\n" +
-                    "                  <DoubleAnimationUsingKeyFrames Storyboard.TargetName=\"" + myXamlElement + "\"\r\n" +
+                    "                  <DoubleAnimationUsingKeyFrames Storyboard.TargetName=\"" + targetName + "\"\r\n" +
                     "                                                 RepeatBehavior=\"Forever\"\r\n" +
                     "                                                 Storyboard.TargetProperty=\"(Canvas.Left)\">\r\n" +
                     "                      <SplineDoubleKeyFrame KeyTime=\"00:00:00.5\"\r\n" +
@@ -192,7 +192,7 @@ namespace MiraLor
                     "                      <SplineDoubleKeyFrame KeyTime=\"00:00:02\"\r\n" +
                     "                                            Value=\"" + (RandomHelper.GetRNForWel() + left) + "\" />\r\n" +
                     "                  </DoubleAnimationUsingKeyFrames>\r\n" +
-                    "                  <DoubleAnimationUsingKeyFrames Storyboard.TargetName=\"" + myXamlElement + "\"\r\n" +
+                    "                  <DoubleAnimationUsingKeyFrames Storyboard.TargetName=\"" + targetName + "\"\r\n" +
                     "                                                 RepeatBehavior=\"Forever\"\r\n" +
                     "                                                 Storyboard.TargetProperty=\"(Canvas.Top)\">\r\n" +
                     "                      <SplineDoubleKeyFrame KeyTime=\"00:00:00.5\"\r\n" +
