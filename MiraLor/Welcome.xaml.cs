@@ -121,7 +121,7 @@ namespace MiraLor
             // removing an element means changing this count.
             if (m_EnterSBCompleteCount == 27)
             {
-                SetWordsAniPlayState(m_IsSbCanPlay);
+                SetImageDriftPlayState(m_IsSbCanPlay);
                 m_EnterSBCompleteCount = 0;
             }
         }
@@ -157,7 +157,7 @@ namespace MiraLor
         #endregion
 
         #region other Function
-        public void SetWordsAniPlayState(bool isPlay)
+        public void SetImageDriftPlayState(bool isPlay)
         {
             // False only stops a later enter completion from starting the drift; drift storyboards
             // already running keep going.
