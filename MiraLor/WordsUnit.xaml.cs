@@ -62,22 +62,22 @@ namespace MiraLor
 
         private void SB_Timer1_Completed(object sender, EventArgs e)
         {
-            string tmpLeter = GetWord();
+            string letter = GetWord();
             
             if (!IsCanPlay)
                 return;
             // A "-" ends the column only once it is taller than _MaxHeight, but running out of
             // characters ends it regardless. Either way fading starts.
-            if ((sp_words.ActualHeight > _MaxHeight && tmpLeter == "-") ||tmpLeter==null )
+            if ((sp_words.ActualHeight > _MaxHeight && letter == "-") ||letter==null )
             {
                 SB_Timer2.Begin();
                 return;
             }
             // "-" is never drawn.
-            if (tmpLeter != "-")
+            if (letter != "-")
             {
                 TextBlock tmp = new TextBlock();
-                tmp.Text = tmpLeter;
+                tmp.Text = letter;
                 tmp.FontSize = wordsize;
                 tmp.Opacity = _opacity;
                 tmp.VerticalAlignment = VerticalAlignment.Top;
