@@ -53,35 +53,35 @@ namespace MiraLor {
             // change's animations are added.
             this.SB_ControlChange.Stop();
             this.SB_ControlChange.Children.Clear();
-            DoubleAnimation ani1 = new DoubleAnimation();
-            DoubleAnimation ani2 = new DoubleAnimation();
-            DoubleAnimation ani3 = new DoubleAnimation();
-            DoubleAnimation ani4 = new DoubleAnimation();
+            DoubleAnimation panelIn = new DoubleAnimation();
+            DoubleAnimation defaultPageIn = new DoubleAnimation();
+            DoubleAnimation panelOut = new DoubleAnimation();
+            DoubleAnimation defaultPageOut = new DoubleAnimation();
             
-            ani1.Duration = new TimeSpan(0, 0, 0, 1, 0);
-            ani3.Duration = new TimeSpan(0, 0, 0, 1, 0);
-            ani2.Duration = new TimeSpan(0, 0, 0, 1, 0);
-            ani4.Duration = new TimeSpan(0, 0, 0, 1, 0);
-            ani2.From = -980;
-            ani2.To = 0;
-            ani1.From = -980;
-            ani1.To = 0;
-            ani3.From = 0;
-            ani3.To = 980;
-            ani4.From = 0;
-            ani4.To = 980;
+            panelIn.Duration = new TimeSpan(0, 0, 0, 1, 0);
+            panelOut.Duration = new TimeSpan(0, 0, 0, 1, 0);
+            defaultPageIn.Duration = new TimeSpan(0, 0, 0, 1, 0);
+            defaultPageOut.Duration = new TimeSpan(0, 0, 0, 1, 0);
+            defaultPageIn.From = -980;
+            defaultPageIn.To = 0;
+            panelIn.From = -980;
+            panelIn.To = 0;
+            panelOut.From = 0;
+            panelOut.To = 980;
+            defaultPageOut.From = 0;
+            defaultPageOut.To = 980;
 
             // Index 3 is the TranslateTransform, the fourth child of each panel's TransformGroup
             // in Page.xaml. Reordering those transforms breaks all four paths.
-            Storyboard.SetTargetProperty(ani1, new PropertyPath("(UIElement.RenderTransform).(TransformGroup.Children)[3].(TranslateTransform.X)"));
-            Storyboard.SetTargetProperty(ani3, new PropertyPath("(UIElement.RenderTransform).(TransformGroup.Children)[3].(TranslateTransform.X)"));
-            Storyboard.SetTargetProperty(ani2, new PropertyPath("(UIElement.RenderTransform).(TransformGroup.Children)[3].(TranslateTransform.X)"));
-            Storyboard.SetTargetProperty(ani4, new PropertyPath("(UIElement.RenderTransform).(TransformGroup.Children)[3].(TranslateTransform.X)"));
+            Storyboard.SetTargetProperty(panelIn, new PropertyPath("(UIElement.RenderTransform).(TransformGroup.Children)[3].(TranslateTransform.X)"));
+            Storyboard.SetTargetProperty(panelOut, new PropertyPath("(UIElement.RenderTransform).(TransformGroup.Children)[3].(TranslateTransform.X)"));
+            Storyboard.SetTargetProperty(defaultPageIn, new PropertyPath("(UIElement.RenderTransform).(TransformGroup.Children)[3].(TranslateTransform.X)"));
+            Storyboard.SetTargetProperty(defaultPageOut, new PropertyPath("(UIElement.RenderTransform).(TransformGroup.Children)[3].(TranslateTransform.X)"));
 
-            // ani2 brings DefaultPage back and ani4 pushes it out. Only entering or leaving Movie
-            // uses them, because Info is shown over DefaultPage.
-            Storyboard.SetTarget(ani2, this.Control_DefaultPage);
-            Storyboard.SetTarget(ani4, this.Control_DefaultPage);
+            // defaultPageIn brings DefaultPage back and defaultPageOut pushes it out. Only entering
+            // or leaving Movie uses them, because Info is shown over DefaultPage.
+            Storyboard.SetTarget(defaultPageIn, this.Control_DefaultPage);
+            Storyboard.SetTarget(defaultPageOut, this.Control_DefaultPage);
             switch (this.Control_Navigation.State) {
                    
                 // Default has no panel of its own to slide in, so DefaultPage is just kept
@@ -91,15 +91,15 @@ namespace MiraLor {
                     break;
 
                 case Navigation.NavigationState.Info:
-                    Storyboard.SetTarget(ani1, this.Control_MatchInfo);
+                    Storyboard.SetTarget(panelIn, this.Control_MatchInfo);
                     this.Control_MatchInfo.Visibility = Visibility.Visible;
                     this.Control_DefaultPage.Visibility = Visibility.Visible;
                     break;
 
                 case Navigation.NavigationState.Movie:
-                    Storyboard.SetTarget(ani1, this.Control_Movie);
+                    Storyboard.SetTarget(panelIn, this.Control_Movie);
                     this.Control_Movie.Visibility = Visibility.Visible;
-                    this.SB_ControlChange.Children.Add(ani4);
+                    this.SB_ControlChange.Children.Add(defaultPageOut);
                     break;
 
                 // Register has no panel, so no slide is played for it.
@@ -117,25 +117,25 @@ namespace MiraLor {
                     break;
 
                 case Navigation.NavigationState.Info:
-                    Storyboard.SetTarget(ani3, this.Control_MatchInfo);
+                    Storyboard.SetTarget(panelOut, this.Control_MatchInfo);
                     break;
 
                 case Navigation.NavigationState.Movie:
-                    Storyboard.SetTarget(ani3, this.Control_Movie);
-                    this.SB_ControlChange.Children.Add(ani2);
+                    Storyboard.SetTarget(panelOut, this.Control_Movie);
+                    this.SB_ControlChange.Children.Add(defaultPageIn);
                     break;
                 case Navigation.NavigationState.Register:
                     return;
 
             }
 
-            // ani1 and ani3 get a target only for non-Default states, so they are added only then.
+            // panelIn and panelOut get a target only for non-Default states, so they are added only then.
             if (this.Control_Navigation.State != Navigation.NavigationState.Default) {
-                this.SB_ControlChange.Children.Add(ani1);
+                this.SB_ControlChange.Children.Add(panelIn);
             }
 
             if (this.Control_Navigation.OldState != Navigation.NavigationState.Default) {
-                this.SB_ControlChange.Children.Add(ani3);
+                this.SB_ControlChange.Children.Add(panelOut);
 
             }
             this.SB_ControlChange.Begin();
