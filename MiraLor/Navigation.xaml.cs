@@ -143,11 +143,11 @@ namespace MiraLor {
         private void Image_MouseEnter(object sender, MouseEventArgs e) {
             Image img = (Image)sender;
 
-            String ss = ((BitmapImage)img.Source).UriSource.ToString();
-            int i = ss.LastIndexOf(".");
-            String ss2 = ss.Substring(0, i) + "_h" + ss.Substring(i, ss.Length - i); ;
+            String sourceUri = ((BitmapImage)img.Source).UriSource.ToString();
+            int i = sourceUri.LastIndexOf(".");
+            String source = sourceUri.Substring(0, i) + "_h" + sourceUri.Substring(i, sourceUri.Length - i); ;
 
-            img.Source = new BitmapImage(new Uri(ss2, UriKind.Relative));
+            img.Source = new BitmapImage(new Uri(source, UriKind.Relative));
 
 
         }
@@ -159,10 +159,10 @@ namespace MiraLor {
         private void Image_MouseLeave(object sender, MouseEventArgs e) {
             Image img = (Image)sender;
 
-            String ss = ((BitmapImage)img.Source).UriSource.ToString();
-            int i = ss.LastIndexOf(".");
-            String ss2 = ss.Substring(0, i - 2) + ss.Substring(i, ss.Length - i); ;
-            img.Source = new BitmapImage(new Uri(ss2, UriKind.Relative));
+            String sourceUri = ((BitmapImage)img.Source).UriSource.ToString();
+            int i = sourceUri.LastIndexOf(".");
+            String source = sourceUri.Substring(0, i - 2) + sourceUri.Substring(i, sourceUri.Length - i); ;
+            img.Source = new BitmapImage(new Uri(source, UriKind.Relative));
         }
 
         #endregion
@@ -261,7 +261,7 @@ namespace MiraLor {
         private void Navigation_NewsFinish(object sender, EventArgs e) {
             // Shows only the last item of NewsList and expects at least one. "\\n" is a backslash
             // followed by n, so a literal \n in the XML text becomes a line break.
-            String str = XmlHelper.GetInstance().NewsList[XmlHelper.GetInstance().NewsList.Count-1].content.ToString();
+            String str = XmlHelper.GetInstance().NewsList[XmlHelper.GetInstance().NewsList.Count-1].content;
             str=str.Replace("\\n",Environment.NewLine);
             this.tb_Content.Text = str;
           

@@ -121,7 +121,7 @@ namespace MiraLor
             // removing an element means changing this count.
             if (m_EnterSBCompleteCount == 27)
             {
-                SetWordsAniPlayState(m_IsSbCanPlay);
+                SetImageDriftPlayState(m_IsSbCanPlay);
                 m_EnterSBCompleteCount = 0;
             }
         }
@@ -157,7 +157,7 @@ namespace MiraLor
         #endregion
 
         #region other Function
-        public void SetWordsAniPlayState(bool isPlay)
+        public void SetImageDriftPlayState(bool isPlay)
         {
             // False only stops a later enter completion from starting the drift; drift storyboards
             // already running keep going.
@@ -173,14 +173,14 @@ namespace MiraLor
         }
 
         //创建storyboard
-        public void CreatStoryBoard(string storyboardName, string myXamlElement, double left, double top, FrameworkElement element)
+        public void CreatStoryBoard(string storyboardName, string targetName, double left, double top, FrameworkElement element)
         {
             // Builds the same kind of random drift as CompleteStoryBoard, but from a XAML string,
             // with frames every 0.5 s over 2 s and RepeatBehavior Forever.
             string xaml = "<Storyboard xmlns=\"http://schemas.microsoft.com/winfx/2006/xaml/presentation\" \r\n" +
                     "                          xmlns:x=\"http://schemas.microsoft.com/winfx/2006/xaml\" \r\n" +
                     "                          x:Name=\"" + storyboardName + "\">\r\n" +
-                    "                  <DoubleAnimationUsingKeyFrames Storyboard.TargetName=\"" + myXamlElement + "\"\r\n" +
+                    "                  <DoubleAnimationUsingKeyFrames Storyboard.TargetName=\"" + targetName + "\"\r\n" +
                     "                                                 RepeatBehavior=\"Forever\"\r\n" +
                     "                                                 Storyboard.TargetProperty=\"(Canvas.Left)\">\r\n" +
                     "                      <SplineDoubleKeyFrame KeyTime=\"00:00:00.5\"\r\n" +
@@ -192,7 +192,7 @@ namespace MiraLor
                     "                      <SplineDoubleKeyFrame KeyTime=\"00:00:02\"\r\n" +
                     "                                            Value=\"" + (RandomHelper.GetRNForWel() + left) + "\" />\r\n" +
                     "                  </DoubleAnimationUsingKeyFrames>\r\n" +
-                    "                  <DoubleAnimationUsingKeyFrames Storyboard.TargetName=\"" + myXamlElement + "\"\r\n" +
+                    "                  <DoubleAnimationUsingKeyFrames Storyboard.TargetName=\"" + targetName + "\"\r\n" +
                     "                                                 RepeatBehavior=\"Forever\"\r\n" +
                     "                                                 Storyboard.TargetProperty=\"(Canvas.Top)\">\r\n" +
                     "                      <SplineDoubleKeyFrame KeyTime=\"00:00:00.5\"\r\n" +
@@ -286,12 +286,12 @@ namespace MiraLor
         }
 
         //创建进入动画
-        public void CreatEnterStroyBoard(string name,FrameworkElement sender)
+        public void CreatEnterStroyBoard(string name,FrameworkElement element)
         {
             DoubleAnimation scaleAnimationX = new DoubleAnimation();//出现的Image是从Scale（0.0，0.0）Scale(1.0，1.0)
             DoubleAnimation scaleAnimationY = new DoubleAnimation();
             // Wider elements take longer: at 80 per second, width 80 gives 1 s.
-            double duration = sender.Width / m_Speed;//计算出每个Image的执行时间;
+            double duration = element.Width / m_Speed;//计算出每个Image的执行时间;
 
             Duration durationTiem = new Duration(TimeSpan.FromSeconds(duration));
             scaleAnimationX.Duration = durationTiem;
@@ -307,8 +307,8 @@ namespace MiraLor
             storyB.Children.Add(scaleAnimationX);
             storyB.Children.Add(scaleAnimationY);
 
-            Storyboard.SetTarget(scaleAnimationX, sender);
-            Storyboard.SetTarget(scaleAnimationY, sender);
+            Storyboard.SetTarget(scaleAnimationX, element);
+            Storyboard.SetTarget(scaleAnimationY, element);
 
             // Index [0] relies on the ScaleTransform being the first child of each element's
             // TransformGroup in the XAML.
@@ -325,11 +325,11 @@ namespace MiraLor
         }
 
         //创建离开动画
-        public void CreatLeaveStroyBoard(string name,FrameworkElement sender)
+        public void CreatLeaveStroyBoard(string name,FrameworkElement element)
         {
             DoubleAnimation scaleAnimationX = new DoubleAnimation();
             DoubleAnimation scaleAnimationY = new DoubleAnimation();
-            double duration = sender.Width / m_Speed;
+            double duration = element.Width / m_Speed;
             Duration durationTiem = new Duration(TimeSpan.FromSeconds(duration));
             scaleAnimationX.Duration = durationTiem;
             scaleAnimationY.Duration = durationTiem;
@@ -340,8 +340,8 @@ namespace MiraLor
             storyB.Children.Add(scaleAnimationX);
             storyB.Children.Add(scaleAnimationY);
 
-            Storyboard.SetTarget(scaleAnimationX, sender);
-            Storyboard.SetTarget(scaleAnimationY, sender);
+            Storyboard.SetTarget(scaleAnimationX, element);
+            Storyboard.SetTarget(scaleAnimationY, element);
 
             Storyboard.SetTargetProperty(scaleAnimationX, new PropertyPath("(UIElement.RenderTransform).(TransformGroup.Children)[0].(ScaleTransform.ScaleX)"));
             Storyboard.SetTargetProperty(scaleAnimationY, new PropertyPath("(UIElement.RenderTransform).(TransformGroup.Children)[0].(ScaleTransform.ScaleY)"));
