@@ -198,9 +198,9 @@ namespace LorveRel.Application.Vote
             }
 
             return (from v in votes
-                      where v.IsEnable
-                      orderby v.StartDateTime descending
-                      select v).Distinct(new VoteComparer()).Skip(beginId).Take(pageSize).ToList();
+                    where v.IsEnable
+                    orderby v.StartDateTime descending
+                    select v).Distinct(new VoteComparer()).Skip(beginId).Take(pageSize).ToList();
         }
 
         /// <summary>
@@ -443,9 +443,9 @@ namespace LorveRel.Application.Vote
         public IEnumerable<Item> GetItemsByVoteId(int voteId)
         {
             return from i
-                        in m_DataContext.Items
-                           where i.VoteId == voteId
-                           select i;
+                    in m_DataContext.Items
+                   where i.VoteId == voteId
+                   select i;
         }
 
         #endregion
@@ -567,19 +567,19 @@ namespace LorveRel.Application.Vote
         public IEnumerable<VoteMessage> GetVoteTopicMessage(int voteid)
         {
             return (from vm
-                            in m_DataContext.VoteMessages
-                        where vm.MessageId == vm.ParentId && vm.VoteId == voteid
-                        orderby vm.CreateDateTime descending
-                        select vm);
+                        in m_DataContext.VoteMessages
+                    where vm.MessageId == vm.ParentId && vm.VoteId == voteid
+                    orderby vm.CreateDateTime descending
+                    select vm);
         }
 
         public IEnumerable<VoteMessage> GetVoteReplyMessageByParentId(int voteid, int parentid)
         {
             return (from vm
-                            in m_DataContext.VoteMessages
-                        where vm.ParentId == parentid && vm.VoteId == voteid && vm.MessageId != vm.ParentId
-                        orderby vm.CreateDateTime
-                        select vm);
+                        in m_DataContext.VoteMessages
+                    where vm.ParentId == parentid && vm.VoteId == voteid && vm.MessageId != vm.ParentId
+                    orderby vm.CreateDateTime
+                    select vm);
         }
 
         /// <summary>
