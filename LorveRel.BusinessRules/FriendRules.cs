@@ -28,21 +28,18 @@ namespace LorveRel.BusinessRules
 
         public List<User> GetFriendsByUserId(string userId)
         {
-            List<User> users = (from f in m_DataContext.Friends
+            return (from f in m_DataContext.Friends
                                 where f.UserId == userId && f.IsAccepted == true
                                 select f.FriendUser).ToList();
-
-            return users;
         }
 
         public List<User> GetCurrentUserFriends()
         {
             string curUserId = Context.Get<UserRules>(UserRules.Instance).GetCurrentUserId();
 
-            List<User> users = (from f in m_DataContext.Friends
+            return (from f in m_DataContext.Friends
                                 where f.UserId == curUserId && f.IsAccepted == true
                                 select f.FriendUser).ToList();
-            return users;
         }
 
         /// <summary>
@@ -54,7 +51,7 @@ namespace LorveRel.BusinessRules
 
             // ToList runs the query here and copies the two fields into new objects, so the result
             // does not depend on the data context after this method returns.
-            List<UserBasicData> userDatas = (//此处用to list则immediately evaluate return by value, 无此优化在接下来datacontext dispose
+            return (//此处用to list则immediately evaluate return by value, 无此优化在接下来datacontext dispose
                 from f in m_DataContext.Friends
                 where f.UserId == curUserId && f.IsAccepted
                 select new UserBasicData
@@ -62,19 +59,17 @@ namespace LorveRel.BusinessRules
                     FullName = f.FriendUser.FullName,
                     UserId = f.FriendUser.UserId
                 }).ToList();
-            return userDatas;
         }
 
         public object GetCurrentUserFriendsObject()
         {
             string curUserId;
             curUserId = Context.Get<UserRules>(UserRules.Instance).GetCurrentUserId();
-            var user = from f in m_DataContext.Friends
-                       where f.UserId == curUserId && f.IsAccepted == true
-                       select f.FriendUser;
             // The query is returned unexecuted and runs only when it is enumerated, against
             // whatever data context instance is current at that time.
-            return user;
+            return from f in m_DataContext.Friends
+                       where f.UserId == curUserId && f.IsAccepted == true
+                       select f.FriendUser;
         }
 
         public bool IsFriend(string userId, string friendId)
@@ -190,38 +185,28 @@ namespace LorveRel.BusinessRules
 
         public List<User> SearchFriendsByName(string Name, int beginId, int pageSize)
         {
-            string textToSearch_1 = Name;
-
             // beginId is a row offset passed to Skip, not a user id; with pageSize 20, the third
             // page uses beginId 40. No ordering is applied before paging.
-            return m_DataContext.Users.Where(u => u.FullName.Contains(textToSearch_1))
+            return m_DataContext.Users.Where(u => u.FullName.Contains(Name))
                     .Skip(beginId).Take(pageSize).ToList<User>();
         }
 
         public List<User> SearchFriendsByNameAndCityId(string Name, int CityId, int beginId, int pageSize)
         {
-            string textToSearch_1 = Name;
-            int textToSearch_2 = CityId;
-
-            return m_DataContext.Users.Where(u => u.FullName.Contains(textToSearch_1) && u.CityId == textToSearch_2)
+            return m_DataContext.Users.Where(u => u.FullName.Contains(Name) && u.CityId == CityId)
                     .Skip(beginId).Take(pageSize).ToList<User>();
         }
 
         public int GetSearchFriendsByNameAndCityIdCount(string Name, int CityId)
         {
-            string textToSearch_1 = Name;
-            int textToSearch_2 = CityId;
-
             // This uses the same filter as SearchFriendsByNameAndCityId, so the count matches the
             // total rows that paging walks through.
-            return m_DataContext.Users.Where(u => u.FullName.Contains(textToSearch_1) && u.CityId == textToSearch_2).Count<User>();
+            return m_DataContext.Users.Where(u => u.FullName.Contains(Name) && u.CityId == CityId).Count<User>();
         }
 
         public int GetSearchFriendsByNameCount(string Name)
         {
-            string textToSearch_1 = Name;
-
-            return m_DataContext.Users.Where(u => u.FullName.Contains(textToSearch_1)).Count<User>();
+            return m_DataContext.Users.Where(u => u.FullName.Contains(Name)).Count<User>();
         }
 
         public IEnumerable<User> GetFriendsListByUserId(string userId, int amount)
@@ -250,8 +235,7 @@ namespace LorveRel.BusinessRules
                                                select friend;
             foreach (Friend friend in some_friends)
             {
-                Friend f = friend;
-                m_DataContext.Friends.DeleteOnSubmit(f);
+                m_DataContext.Friends.DeleteOnSubmit(friend);
             }
 
             IEnumerable<Friend> some_friends2 = from friend in m_DataContext.Friends
@@ -259,8 +243,7 @@ namespace LorveRel.BusinessRules
                                                 select friend;
             foreach (Friend friend in some_friends2)
             {
-                Friend f = friend;
-                m_DataContext.Friends.DeleteOnSubmit(f);
+                m_DataContext.Friends.DeleteOnSubmit(friend);
             }
 
             m_DataContext.SubmitChanges();
