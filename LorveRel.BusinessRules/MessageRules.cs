@@ -26,12 +26,10 @@ namespace LorveRel.BusinessRules
         /// <returns></returns>
         public int GetCurrentUserMessageCount()
         {
-            var result = m_DataContext.Messages
+            return m_DataContext.Messages
                 .Where(c => c.ReceiverId == UserRules.Instance.GetCurrentUserId() &&
                          c.MessageType == 0 && c.IsRead == false)
                 .Count();
-
-            return result;
         }
 
         /// <summary>
@@ -40,12 +38,10 @@ namespace LorveRel.BusinessRules
         /// <returns></returns>
         public int GetCurrentUserSystemMessageCount()
         {
-            var result = m_DataContext.Messages
+            return m_DataContext.Messages
                 .Where(c => c.ReceiverId == UserRules.Instance.GetCurrentUserId() &&
                          c.MessageType == 1 && c.IsRead == false)
                 .Count();
-
-            return result;
         }
 
         /// <summary>
@@ -69,13 +65,11 @@ namespace LorveRel.BusinessRules
         /// <returns></returns>
         public IEnumerable<Message> GetCurrentUserSendMessage(int beginId, int pageSize)
         {
-            var result =
+            return
                   (from b in m_DataContext.Messages
                    where b.SenderId == UserRules.Instance.GetCurrentUserId() && b.MessageType == 0
                    orderby b.SendDateTime descending
                    select b).Skip(beginId).Take(pageSize);
-
-            return result;
         }
 
         /// <summary>
@@ -96,9 +90,7 @@ namespace LorveRel.BusinessRules
             {
                 list.Add(item.First());
             }
-            int count = list.Reverse<Message>().ToList<Message>().Count;
-
-            return count;
+            return list.Reverse<Message>().ToList<Message>().Count;
 
         }
 
@@ -120,9 +112,7 @@ namespace LorveRel.BusinessRules
             {
                 list.Add(item.First());
             }
-            List<Message> list1 = list.Reverse<Message>().Skip(beginId).Take(pageSize).ToList();
-
-            return list1;
+            return list.Reverse<Message>().Skip(beginId).Take(pageSize).ToList();
 
         }
 
@@ -144,9 +134,7 @@ namespace LorveRel.BusinessRules
             {
                 list.Add(item.First());
             }
-            List<Message> list1 = list;
-
-            return list1;
+            return list;
 
         }
 
@@ -301,8 +289,7 @@ namespace LorveRel.BusinessRules
                 }
             }
 
-            string newText = sb.ToString();
-            msg.MessageContent = newText;
+            msg.MessageContent = sb.ToString();
 
             m_DataContext.SubmitChanges();
         }
@@ -329,8 +316,7 @@ namespace LorveRel.BusinessRules
                 {
                     m_DataContext.Messages.InsertOnSubmit(info);
                     m_DataContext.SubmitChanges();
-                    int id = info.MessageId;
-                    info.ParentId = id;
+                    info.ParentId = info.MessageId;
                 }
             }
             m_DataContext.SubmitChanges();
