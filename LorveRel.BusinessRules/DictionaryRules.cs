@@ -29,20 +29,16 @@ namespace LorveRel.BusinessRules
             // The query is deferred: it runs against the shared data context only when enumerated,
             // so objecttype must be non-null here, and trimming on both sides lets padded stored
             // values still match.
-            IEnumerable<Dictionary> dics = from dic in m_DataContext.Dictionaries
+            return from dic in m_DataContext.Dictionaries
                                            where dic.ObjectType.ToString().Trim() == objecttype.Trim()
                                            select dic;
-
-            return dics;
         }
 
         public IEnumerable<Technology> GetTechnologies(string technologytype)
         {
-            IEnumerable<Technology> tecs = from tec in m_DataContext.Technologies
+            return from tec in m_DataContext.Technologies
                                                where tec.TechnologyType.ToString().Trim() == technologytype.Trim()
                                                select tec;
-
-            return tecs;
         }
 
         public string GetTechnologyValue(int technologyid)

@@ -36,9 +36,8 @@ namespace LorveRel.BusinessRules
 
         public IEnumerable<Mark> GetMarkLevel()
         {
-            var result = from m in m_DataContext.Marks
+            return from m in m_DataContext.Marks
                          select m;
-            return result;
         }
 
         public Mark GetMarkInfoByMarkId(int markId)

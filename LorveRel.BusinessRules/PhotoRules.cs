@@ -61,8 +61,7 @@ namespace LorveRel.BusinessRules
         public IEnumerable<Photo> GetActivityPhotosFor10(int activityId)
         {
             // Newest first by PhotoId, at most ten.
-            var photos = m_DataContext.Photos.Where(pho => pho.ActivityId == activityId).OrderByDescending(pho => pho.PhotoId).Take(10);
-            return photos;
+            return m_DataContext.Photos.Where(pho => pho.ActivityId == activityId).OrderByDescending(pho => pho.PhotoId).Take(10);
         }
 
         /// <summary>
@@ -72,9 +71,8 @@ namespace LorveRel.BusinessRules
         {
             // beginId is the number of photos to skip, not a PhotoId. beginId 10 with pageSize 10
             // gives the 11th to 20th newest.
-            var photos = m_DataContext.Photos.Where(pho => pho.ActivityId == activityId).OrderByDescending(
+            return m_DataContext.Photos.Where(pho => pho.ActivityId == activityId).OrderByDescending(
                  pho => pho.PhotoId).Skip(beginId).Take(pageSize);
-            return photos;
         }
 
         /// <summary>

@@ -47,9 +47,8 @@ namespace LorveRel.BusinessRules
         public IEnumerable<Title> GetTitles()
         {
             // The query is deferred, so the database is read each time the result is enumerated.
-            IEnumerable<Title> titles = from t in m_DataContext.Titles
+            return from t in m_DataContext.Titles
                                         select t;
-            return titles;
         }
 
         /// <summary>

@@ -111,8 +111,7 @@ namespace LorveRel.BusinessRules
         /// </summary>
         public User IsUserRegisted()
         {
-            User user = (from u in m_DataContext.Users where u.UserId == GetCurrentUserId() select u).SingleOrDefault();
-            return user;
+            return (from u in m_DataContext.Users where u.UserId == GetCurrentUserId() select u).SingleOrDefault();
         }
 
         public void UpdateUserLoginInfomation()
@@ -227,14 +226,12 @@ namespace LorveRel.BusinessRules
         {
             // This returns a deferred query. It runs against the shared context each time it is
             // enumerated.
-            var query = from pro in m_DataContext.Provinces select pro;
-            return query;
+            return from pro in m_DataContext.Provinces select pro;
         }
 
         public IEnumerable<City> GetCitiesByProvinceId(int provinceid)
         {
-            var query = from city in m_DataContext.Cities where city.ProvinceId == provinceid select city;
-            return query;
+            return from city in m_DataContext.Cities where city.ProvinceId == provinceid select city;
         }
 
         public void InsertUserDetailInfo(int edubackground, int workexperience, string companyname, int companytype, int industrytype, int companyscale, string companyaddress, string department, int title, string postcode, int cityid, string blog)

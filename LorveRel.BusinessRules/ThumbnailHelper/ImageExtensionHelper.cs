@@ -89,8 +89,7 @@ namespace LorveRel.BusinessRules.ThumbnailHelper
         public static string CreateNewFileName(string fileType)
         {
             // fileType should include its leading dot, as GetFileTypeName returns it.
-            string newFileName = MakeRandomName() + fileType;
-            return newFileName;
+            return MakeRandomName() + fileType;
         }
 
         public static void ValidateSavePathAndCreate(string fileSavePath)
