@@ -188,18 +188,18 @@ namespace LorveRel.BusinessRules
             {
                 // Splits the stored list into ids, so "3-7-9" gives three entries.
                 var titles = tUser.TitleId.Split('-');
-                int num = -1;
+                int matchIndex = -1;
                 string titleIds = "";
-                // If an id occurs more than once, num keeps the index of the last match. With no
-                // match num stays -1, and the list is rebuilt unchanged.
+                // If an id occurs more than once, matchIndex keeps the index of the last match. With
+                // no match matchIndex stays -1, and the list is rebuilt unchanged.
                 for (int i = 0; i < titles.Count(); i++)
                 {
                     if (titles[i] == titleId)
                     {
-                        num = i;
+                        matchIndex = i;
                     }
                 }
-                if (num == 0)
+                if (matchIndex == 0)
                 {
                     // Removes the first entry: "3-7-9" without "3" gives "7-9".
                     for (int i = 1; i < titles.Count(); i++)
@@ -216,7 +216,7 @@ namespace LorveRel.BusinessRules
                 }
                 else
                 {
-                    if (num == titles.Count() - 1)
+                    if (matchIndex == titles.Count() - 1)
                     {
                         // Removes the last entry: "3-7-9" without "9" gives "3-7".
                         for (int i = 0; i < titles.Count() - 1; ++i)
@@ -233,12 +233,12 @@ namespace LorveRel.BusinessRules
                     }
                     else
                     {
-                        // Skips the entry at num: "3-7-9" without "7" gives "3-9".
+                        // Skips the entry at matchIndex: "3-7-9" without "7" gives "3-9".
                         for (int i = 0; i < titles.Count(); ++i)
                         {
                             if (i != titles.Count() - 1)
                             {
-                                if (i != num)
+                                if (i != matchIndex)
                                 {
                                     titleIds = titleIds + titles[i] + "-";
                                 }
