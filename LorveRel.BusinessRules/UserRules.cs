@@ -367,11 +367,11 @@ namespace LorveRel.BusinessRules
             m_DataContext.SubmitChanges();
         }
 
-        public void UpdateUserPrivacySetting(string userrules)
+        public void UpdateUserPrivacySetting(string privacySettings)
         {
             User user = GetCurrentUser();
             // The settings string is stored as given. No activity track is posted for this change.
-            user.PrivacySettings = userrules;
+            user.PrivacySettings = privacySettings;
             m_DataContext.SubmitChanges();
         }
       
