@@ -118,12 +118,12 @@ namespace LorveRel.BusinessRules
             // is written.
             if (userId == friendId) return;
 
-            var f1 = from f in m_DataContext.Friends
+            var existingPair = from f in m_DataContext.Friends
                      where f.UserId == userId && f.FriendId == friendId
                      select f.User;
 
             Friend friend;
-            if (f1.Count() > 0)
+            if (existingPair.Count() > 0)
             {
                 friend = (from f in m_DataContext.Friends
                           where f.UserId == userId && f.FriendId == friendId
