@@ -63,7 +63,7 @@ namespace LorveRel.BusinessRules
         {
             // States outside 0..5 are dropped silently with no error, so a caller cannot tell a
             // rejected state from a saved one.
-            if (state > 5 || state < 0)
+            if (state > activityStateActivityFinished || state < activityStateSignUp)
                 return;
             var activities = from a in _dataContext.Activities
                              where a.ActivityId == activityID
