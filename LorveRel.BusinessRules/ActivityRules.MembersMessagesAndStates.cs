@@ -25,20 +25,19 @@ namespace LorveRel.BusinessRules
         {
             // This formats the count as "joined/limit", for example 12 joined with a limit of 30
             // gives "12/30".
-            string peopleLimitText = GetJoinedUserNum(activityId).ToString() + "/" + signUpLimit.ToString();
-            return peopleLimitText;
+            return GetJoinedUserNum(activityId).ToString() + "/" + signUpLimit.ToString();
         }
 
         public IEnumerable<Activity> GetCurrentUserClubPagingActivity(int pageNum)
         {
-            int pagecount = 20;
+            int pageSize = 20;
             var qu = from cu in _dataContext.ClubMembers where cu.UserId == UserRules.Instance.GetCurrentUserId() select cu.Club;
-            var clubId = Convert.ToInt32(qu.Select(c => c.ClubId).FirstOrDefault());
+            var clubId = qu.Select(c => c.ClubId).FirstOrDefault();
             IEnumerable<Activity> activities = from a in _dataContext.Activities where a.ClubId == clubId select a;
 
 
             // Pages start at zero with 20 items each. Page 2 skips 40 and takes 20.
-            return activities.Skip(pageNum * pagecount).Take(pagecount).ToList();
+            return activities.Skip(pageNum * pageSize).Take(pageSize).ToList();
         }
 
         /// <summary>
@@ -115,7 +114,7 @@ namespace LorveRel.BusinessRules
         {
             // Topics are posts that point to themselves. Replies share the topic's ParentId but
             // have a different PostId, which is how the reply query leaves the topic out.
-            var catchball = from p in _dataContext.Posts
+            var topics = from p in _dataContext.Posts
                             where p.PostId == p.ParentId && p.ObjectType == (int)PostType.ActivityContainer && p.ObjectId == activityid
                             orderby p.CreateDateTime descending
                             select p;
@@ -123,41 +122,38 @@ namespace LorveRel.BusinessRules
 
             // beginId is a number of rows to skip, not a post id. The query runs only when the
             // result is enumerated, so the context must still be usable at that point.
-            return catchball.Skip(beginId).Take(pageSize);
+            return topics.Skip(beginId).Take(pageSize);
         }
 
         public int GetActivityTopicMessageCount(int activityid)
         {
-            var catchball = from p in _dataContext.Posts
+            var topics = from p in _dataContext.Posts
                             where p.PostId == p.ParentId && p.ObjectType == (int)PostType.ActivityContainer && p.ObjectId == activityid
                             orderby p.CreateDateTime descending
                             select p;
 
 
-            return catchball.Count();
+            return topics.Count();
         }
 
         public IEnumerable<Post> GetActivityTopicMessageFor10(int activityid)
         {
-            var catchball = from p in _dataContext.Posts
+            var topics = from p in _dataContext.Posts
                             where p.PostId == p.ParentId && p.ObjectType == (int)PostType.ActivityContainer && p.ObjectId == activityid
                             orderby p.CreateDateTime descending
                             select p;
 
 
             // These are the 10 newest topics.
-            return catchball.Take(10);
+            return topics.Take(10);
         }
 
         public IEnumerable<Post> GetActivityReplyMessageByParentId(int activityid, int parentid)
         {
-            var catchball = from p in _dataContext.Posts
+            return from p in _dataContext.Posts
                             where p.ParentId == parentid && p.ObjectType == (int)PostType.ActivityContainer && p.ObjectId == activityid & p.PostId != p.ParentId
                             orderby p.CreateDateTime
                             select p;
-
-
-            return catchball;
         }
 
         public void DeleteActivityTopicMessageAndReplys(int activityid, int parentid)
