@@ -14,7 +14,7 @@ namespace LorveRel.BusinessRules
         {
             // Deferred LINQ to SQL query: nothing runs until the caller enumerates the result, and
             // it then runs against _dataContext, so that context must still be open at that time.
-            var activities = from friend in _dataContext.Friends
+            return from friend in _dataContext.Friends
                              where friend.UserId == userID && friend.IsAccepted == true
                              join actMember in _dataContext.ActivitiesMembers on friend.FriendId equals actMember.UserId
                              orderby actMember.Activity.BeginDateTime descending
@@ -38,7 +38,6 @@ namespace LorveRel.BusinessRules
                                             friendName = actMember.User.FullName,
                                             clubUrl = GetClubUrl(actMember.Activity.ClubId)
                                         };
-            return activities;
         }
 
         public int GetActivityState(int activityID)
