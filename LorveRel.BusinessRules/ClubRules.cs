@@ -432,7 +432,7 @@ namespace LorveRel.BusinessRules
 
             m_DataContext.ClubMembers.InsertOnSubmit(cm);
             m_DataContext.SubmitChanges();
-            if (memberTypeId <= 3)
+            if (memberTypeId <= m_3LevelMemberTypeId)
             {
                 ApiHelper.Instance.AppendTodayTrack(userId,typeof(ClubApplication),0,new string[] { clubId.ToString(),cm.Club.ClubName});
             }
