@@ -1165,8 +1165,8 @@ namespace LorveRel.BusinessRules
         /// <param name="userId"></param>
         /// <param name="title"></param>
         /// <param name="content"></param>
-        /// <param name="activityid"></param>
-        public Post SendMessage(string userId, string title, string content, int activityid)
+        /// <param name="clubId"></param>
+        public Post SendMessage(string userId, string title, string content, int clubId)
         {
             Post p = new Post();
             p.UserId = userId;
@@ -1174,7 +1174,7 @@ namespace LorveRel.BusinessRules
             p.CreateDateTime = DateTime.Now;
             p.IsTop = false;
             p.ObjectType = (int)ObjectTypeEnum.ClubPost;
-            p.ObjectId = activityid;
+            p.ObjectId = clubId;
             p.Title = title;
             p.Viewed = 1;
             p.LastReplyDateTime = DateTime.Now;
