@@ -228,21 +228,21 @@ namespace LorveRel.BusinessRules
         /// <returns></returns>
         public object GetCurrentUserClubPagingTopics()
         {
-            int cmId;
+            int clubId;
             var cm = from cu in m_DataContext.ClubMembers
                      where cu.UserId == UserRules.Instance.GetCurrentUserId()
                      select cu;
             if (cm.Count() > 0)
             {
-                cmId = Convert.ToInt32(cm.First().ClubId);
+                clubId = cm.First().ClubId;
             }
             else
             {
-                cmId = 0;
+                clubId = 0;
             }
             var pctp = from tp in m_DataContext.Posts
                        where tp.UserId == UserRules.Instance.GetCurrentUserId()
-                       && tp.ObjectId == cmId
+                       && tp.ObjectId == clubId
                        && tp.ObjectType == (int)ObjectTypeEnum.ClubPost
                        orderby tp.CreateDateTime descending
                        group tp by tp.ParentId into g
@@ -701,13 +701,13 @@ namespace LorveRel.BusinessRules
         /// <returns></returns>
         public IEnumerable<User> GetMemberListByClubId(int clubId, int amount)
         {
-            var cms = from visit in m_DataContext.ClubMembers
-                      where visit.ClubId == clubId && visit.ClubMemberTypeId <= m_3LevelMemberTypeId 
-                      orderby visit.JoinDateTime descending
-                      select visit;
-            IEnumerable<User> users = from visit in cms
+            var cms = from cm in m_DataContext.ClubMembers
+                      where cm.ClubId == clubId && cm.ClubMemberTypeId <= m_3LevelMemberTypeId 
+                      orderby cm.JoinDateTime descending
+                      select cm;
+            IEnumerable<User> users = from cm in cms
                       join user in m_DataContext.Users
-                      on visit.UserId equals user.UserId
+                      on cm.UserId equals user.UserId
                       select user;
             if (amount != -1)
             {
@@ -719,10 +719,10 @@ namespace LorveRel.BusinessRules
         //获取俱乐部的俱乐部成员列表
         public IEnumerable<ClubMember> GetMemberListByClubId(int clubId, int pageIndex, int pageSize)
         {
-           var cms = from visit in m_DataContext.ClubMembers
-             where visit.ClubId == clubId && visit.ClubMemberTypeId <= m_3LevelMemberTypeId 
-             orderby visit.JoinDateTime descending
-             select visit;
+           var cms = from cm in m_DataContext.ClubMembers
+             where cm.ClubId == clubId && cm.ClubMemberTypeId <= m_3LevelMemberTypeId 
+             orderby cm.JoinDateTime descending
+             select cm;
            var cms1 = cms.Skip((pageIndex - 1) * pageSize).Take(pageSize);
              return cms1;
         }
@@ -733,7 +733,7 @@ namespace LorveRel.BusinessRules
         /// <returns></returns>
         public int GetMemberAmountByClubId(int clubId)
         {
-            return m_DataContext.ClubMembers.Where(visit => visit.ClubId == clubId && visit.ClubMemberTypeId <= m_3LevelMemberTypeId).Count();
+            return m_DataContext.ClubMembers.Where(cm => cm.ClubId == clubId && cm.ClubMemberTypeId <= m_3LevelMemberTypeId).Count();
         }
         /// <summary>
         /// 根据俱乐部获取俱乐部的待成员列表
@@ -742,13 +742,13 @@ namespace LorveRel.BusinessRules
         /// <returns></returns>
         public IEnumerable<User> GetToBeMemberListByClubId(int clubId, int amount)
         {
-            var cms = from visit in m_DataContext.ClubMembers
-                      where visit.ClubId == clubId && visit.ClubMemberTypeId == m_4LevelMemberTypeId
-                      orderby visit.JoinDateTime descending
-                      select visit;
-            IEnumerable<User> users = from visit in cms
+            var cms = from cm in m_DataContext.ClubMembers
+                      where cm.ClubId == clubId && cm.ClubMemberTypeId == m_4LevelMemberTypeId
+                      orderby cm.JoinDateTime descending
+                      select cm;
+            IEnumerable<User> users = from cm in cms
                       join user in m_DataContext.Users
-                      on visit.UserId equals user.UserId
+                      on cm.UserId equals user.UserId
                       select user;
             if (amount != -1)
             {
@@ -764,10 +764,10 @@ namespace LorveRel.BusinessRules
         /// <returns></returns>
         public IEnumerable<ClubMember> GetToBeMemberListByClubId(int clubId, int pageIndex, int pageSize)
         {
-            var cms = from visit in m_DataContext.ClubMembers
-                      where visit.ClubId == clubId && visit.ClubMemberTypeId == m_4LevelMemberTypeId
-                      orderby visit.JoinDateTime descending
-                      select visit;
+            var cms = from cm in m_DataContext.ClubMembers
+                      where cm.ClubId == clubId && cm.ClubMemberTypeId == m_4LevelMemberTypeId
+                      orderby cm.JoinDateTime descending
+                      select cm;
             var cms1 = cms.Skip((pageIndex - 1) * pageSize).Take(pageSize);
             return cms1;
         }
@@ -778,7 +778,7 @@ namespace LorveRel.BusinessRules
         /// <returns></returns>
         public int GetToBeMemberAmountByClubId(int clubId)
         {
-            return m_DataContext.ClubMembers.Where(visit => visit.ClubId == clubId && visit.ClubMemberTypeId == m_4LevelMemberTypeId).Count();
+            return m_DataContext.ClubMembers.Where(cm => cm.ClubId == clubId && cm.ClubMemberTypeId == m_4LevelMemberTypeId).Count();
         }
         /// <summary>
         /// 单击俱乐部时，添加俱乐部访问者
@@ -948,10 +948,10 @@ namespace LorveRel.BusinessRules
         /// <returns></returns>
         public bool GetIsNormalMemberByUserIdAndClubId(int clubId, string userId)
         {
-            var loa = from uc in m_DataContext.ClubMembers
+            var normalMembers = from uc in m_DataContext.ClubMembers
                       where uc.UserId == userId && uc.ClubId == clubId && uc.ClubMemberTypeId == m_3LevelMemberTypeId
                       select uc;
-            if (loa.Count() > 0)
+            if (normalMembers.Count() > 0)
             {
                 return true;
             }
