@@ -135,10 +135,9 @@ namespace LorveRel.BusinessRules
         public IEnumerable<ClubMember> GetCurrentUserInfo(int clubId)
         {
             string curUId = UserRules.Instance.GetCurrentUserId();
-            var cmInfo = from uc in m_DataContext.ClubMembers
+            return from uc in m_DataContext.ClubMembers
                          where uc.UserId == curUId && uc.ClubId == clubId
                          select uc;
-            return cmInfo;
         }
         /// <summary>
         /// 根据俱乐部ID和用户ID获取俱乐部的角色
@@ -240,7 +239,7 @@ namespace LorveRel.BusinessRules
             {
                 clubId = 0;
             }
-            var pctp = from tp in m_DataContext.Posts
+            return from tp in m_DataContext.Posts
                        where tp.UserId == UserRules.Instance.GetCurrentUserId()
                        && tp.ObjectId == clubId
                        && tp.ObjectType == (int)ObjectTypeEnum.ClubPost
@@ -269,7 +268,6 @@ namespace LorveRel.BusinessRules
                            lastReplyAuthorUrl= ApiHelper.Instance.GetUserHomepageLink(g.First().UserId)
                            
                        };
-            return pctp;
             
 
         }
@@ -280,11 +278,10 @@ namespace LorveRel.BusinessRules
         /// <returns></returns>
         public IEnumerable<Post> GetReplyPosts(int postId)
         {
-            var plist = from tp in m_DataContext.Posts
+            return from tp in m_DataContext.Posts
                         where tp.ParentId == postId
                         orderby tp.CreateDateTime descending
                         select tp;
-            return plist;
         }
         /// <summary>
         /// 得到回帖数和浏览数
@@ -335,8 +332,7 @@ namespace LorveRel.BusinessRules
             var logoFileName = from cl in m_DataContext.Clubs
                                where cl.ClubId == int.Parse(clubId)
                                select cl.LogoFileName;
-            string imgUrl = "~/Upload/Club/" + logoFileName.SingleOrDefault();
-            return imgUrl;
+            return "~/Upload/Club/" + logoFileName.SingleOrDefault();
         }
         /// <summary>
         /// 获取俱乐部的邀请页面地址。
@@ -410,8 +406,7 @@ namespace LorveRel.BusinessRules
             m_DataContext.Clubs.InsertOnSubmit(club);
             m_DataContext.SubmitChanges();
             //得到当前插入的ID号。
-            int clubId = club.ClubId;
-            return clubId;
+            return club.ClubId;
         }
 
         /// <summary>
@@ -499,9 +494,7 @@ namespace LorveRel.BusinessRules
                       where cm.UserId == userId && cm.ClubMemberTypeId <= m_3LevelMemberTypeId 
                       orderby cm.Club.CreateDate descending
                       select cm;
-            var cms1= cms.Skip((pageIndex - 1) * pageSize).Take(pageSize);
-            
-            return cms1;
+            return cms.Skip((pageIndex - 1) * pageSize).Take(pageSize);
         }
         /// <summary>
         /// 根据用户的ID和俱乐部类型获取好友的此类型俱乐部的数量
@@ -544,8 +537,7 @@ namespace LorveRel.BusinessRules
                         on cm.ClubId equals c.ClubId
                         where c.ClubType == type
                         select c;
-            var pList = a.Distinct().OrderByDescending(c => c.CreateDate).Skip((pageIndex - 1) * pageSize).Take(pageSize);
-            return pList;
+            return a.Distinct().OrderByDescending(c => c.CreateDate).Skip((pageIndex - 1) * pageSize).Take(pageSize);
                  
         }
         /// <summary>
@@ -578,8 +570,7 @@ namespace LorveRel.BusinessRules
                        where cm.Club.ClubType == type
                        orderby cm.Club.CreateDate descending
                        select cm;
-            var cms2 = cms1.Skip((pageIndex - 1) * pageSize).Take(pageSize);
-            return cms2;
+            return cms1.Skip((pageIndex - 1) * pageSize).Take(pageSize);
         }
         /// <summary>
         /// 根据用户的ID获取此用户所创建的俱乐部列表。
@@ -591,13 +582,11 @@ namespace LorveRel.BusinessRules
             var cms = from cm in m_DataContext.ClubMembers
                       where cm.UserId == userId&&(cm.ClubMemberTypeId==m_1LevelMemberTypeId||cm.ClubMemberTypeId==m_2LevelMemberTypeId)
                       select cm;
-            var a = from cm in cms
+            return from cm in cms
                     join c in m_DataContext.Clubs
                     on cm.ClubId equals c.ClubId
                     orderby cm.JoinDateTime descending
                     select c;
-
-            return a;
         }
         /// <summary>
         /// 通过俱乐部的ID获取俱乐部的Head。
@@ -669,8 +658,7 @@ namespace LorveRel.BusinessRules
                       select cm;
             var a = from cm in cms
                     select cm.Club;
-            var c = a.Distinct().OrderByDescending(club => club.CreateDate).Skip((pageIndex - 1) * pageSize).Take(pageSize);
-            return c;
+            return a.Distinct().OrderByDescending(club => club.CreateDate).Skip((pageIndex - 1) * pageSize).Take(pageSize);
         }
        /// <summary>
        /// 根据俱乐部获取俱乐部最近的访问者列表
@@ -723,8 +711,7 @@ namespace LorveRel.BusinessRules
              where cm.ClubId == clubId && cm.ClubMemberTypeId <= m_3LevelMemberTypeId 
              orderby cm.JoinDateTime descending
              select cm;
-           var cms1 = cms.Skip((pageIndex - 1) * pageSize).Take(pageSize);
-             return cms1;
+           return cms.Skip((pageIndex - 1) * pageSize).Take(pageSize);
         }
         /// <summary>
         /// 获取俱乐部的俱乐部成员的人数
@@ -768,8 +755,7 @@ namespace LorveRel.BusinessRules
                       where cm.ClubId == clubId && cm.ClubMemberTypeId == m_4LevelMemberTypeId
                       orderby cm.JoinDateTime descending
                       select cm;
-            var cms1 = cms.Skip((pageIndex - 1) * pageSize).Take(pageSize);
-            return cms1;
+            return cms.Skip((pageIndex - 1) * pageSize).Take(pageSize);
         }
         /// <summary>
         /// 获取俱乐部的俱乐部成员的待成员人数
@@ -920,8 +906,7 @@ namespace LorveRel.BusinessRules
         /// <returns></returns>
         public List<ClubMember> GetManagerByClubId(int clubId)
         {
-            List<ClubMember> totalCM = m_DataContext.ClubMembers.Where(cm => cm.ClubId == clubId && cm.ClubMemberTypeId <= m_2LevelMemberTypeId).ToList();
-            return totalCM;
+            return m_DataContext.ClubMembers.Where(cm => cm.ClubId == clubId && cm.ClubMemberTypeId <= m_2LevelMemberTypeId).ToList();
         }
 
         /// <summary>
@@ -1056,11 +1041,10 @@ namespace LorveRel.BusinessRules
         //获取讨论议题
         public IEnumerable<Post> GetClubTopicMessage(int clubId)
         {
-            var ct = from p in m_DataContext.Posts
+            return from p in m_DataContext.Posts
                      where p.PostId == p.ParentId && p.ObjectType == (int)ObjectTypeEnum.ClubPost && p.ObjectId == clubId
                      orderby p.CreateDateTime descending
                      select p;
-            return ct;
         }
         /// <summary>
         /// 根据俱乐部的ID和帖子的父ID号获取对应的帖子。
@@ -1070,11 +1054,10 @@ namespace LorveRel.BusinessRules
         /// <returns></returns>
         public IEnumerable<Post> GetClubPostGroupsByParentId(int clubId,int parentId)
         {
-            var cpgs = from p in m_DataContext.Posts
+            return from p in m_DataContext.Posts
                      where p.ParentId == parentId && p.ObjectType == (int)ObjectTypeEnum.ClubPost && p.ObjectId == clubId
                      orderby p.CreateDateTime ascending
                      select p;
-            return cpgs;
         }
         /// <summary>
         /// 根据俱乐部的ID和帖子的父ID号获取对应的帖子分页。
@@ -1153,11 +1136,10 @@ namespace LorveRel.BusinessRules
         /// <returns></returns>
         public IEnumerable<Post> GetClubReplyMessageByParentId(int clubId, int parentId)
         {
-            var p = from tp in m_DataContext.Posts
+            return from tp in m_DataContext.Posts
                     where tp.ParentId == parentId && tp.ObjectType == (int)ObjectTypeEnum.ClubPost && tp.ObjectId == clubId &tp.PostId !=tp.ParentId
                     orderby tp.CreateDateTime ascending
                     select tp;
-            return p;
         }
         /// <summary>
         /// 发送系统消息
