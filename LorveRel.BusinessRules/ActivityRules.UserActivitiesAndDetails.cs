@@ -106,8 +106,8 @@ namespace LorveRel.BusinessRules
             var member = d.SingleOrDefault();
             if (member != null)
                 return member.User.FullName;
-            // An empty string means no promoter member was found. The shared helper at 110 must
-            // match this row, so keep both queries in step.
+            // An empty string means no promoter member was found. GetActivityOrganizerId below
+            // runs the same query, so keep both queries in step.
             return "";
         }
         #endregion
