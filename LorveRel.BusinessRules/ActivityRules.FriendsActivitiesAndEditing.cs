@@ -15,29 +15,29 @@ namespace LorveRel.BusinessRules
             // Deferred LINQ to SQL query: nothing runs until the caller enumerates the result, and
             // it then runs against _dataContext, so that context must still be open at that time.
             return from friend in _dataContext.Friends
-                             where friend.UserId == userID && friend.IsAccepted == true
-                             join actMember in _dataContext.ActivitiesMembers on friend.FriendId equals actMember.UserId
-                             orderby actMember.Activity.BeginDateTime descending
-                             select new
-                                        {
-                                            // The helper calls inside this projection run in
-                                            // memory once per joined row, each issuing its own
-                                            // lookups; a list of N rows costs several extra
-                                            // queries per row.
-                                            activityId = actMember.ActivityId,
-                                            activityName = actMember.Activity.ActivityName,
-                                            activityUrl = GetAcitivityUrl(actMember.ActivityId),
-                                            activityDate = GetShortDate(actMember.Activity.BeginDateTime),
-                                            beginDateTime = GetLongDateTime(actMember.Activity.BeginDateTime),
-                                            signUpLimit = GetActivityPeopleLimit(actMember.ActivityId, actMember.Activity.SignUpLimit),
-                                            activityState = GetStateDescription(GetActivityState(actMember.ActivityId)),
-                                            postsCount = GetAcitivityPostsCount(actMember.ActivityId),
-                                            founder = GetActivityOrganizer(actMember.ActivityId),
-                                            founderUrl = ApiHelper.Instance.GetUserHomepageLink(GetActivityOrganizerId(actMember.ActivityId)),
-                                            currentClub = actMember.Activity.Club.ClubName,
-                                            friendName = actMember.User.FullName,
-                                            clubUrl = GetClubUrl(actMember.Activity.ClubId)
-                                        };
+                   where friend.UserId == userID && friend.IsAccepted == true
+                   join actMember in _dataContext.ActivitiesMembers on friend.FriendId equals actMember.UserId
+                   orderby actMember.Activity.BeginDateTime descending
+                   select new
+                              {
+                                  // The helper calls inside this projection run in
+                                  // memory once per joined row, each issuing its own
+                                  // lookups; a list of N rows costs several extra
+                                  // queries per row.
+                                  activityId = actMember.ActivityId,
+                                  activityName = actMember.Activity.ActivityName,
+                                  activityUrl = GetAcitivityUrl(actMember.ActivityId),
+                                  activityDate = GetShortDate(actMember.Activity.BeginDateTime),
+                                  beginDateTime = GetLongDateTime(actMember.Activity.BeginDateTime),
+                                  signUpLimit = GetActivityPeopleLimit(actMember.ActivityId, actMember.Activity.SignUpLimit),
+                                  activityState = GetStateDescription(GetActivityState(actMember.ActivityId)),
+                                  postsCount = GetAcitivityPostsCount(actMember.ActivityId),
+                                  founder = GetActivityOrganizer(actMember.ActivityId),
+                                  founderUrl = ApiHelper.Instance.GetUserHomepageLink(GetActivityOrganizerId(actMember.ActivityId)),
+                                  currentClub = actMember.Activity.Club.ClubName,
+                                  friendName = actMember.User.FullName,
+                                  clubUrl = GetClubUrl(actMember.Activity.ClubId)
+                              };
         }
 
         public int GetActivityState(int activityID)

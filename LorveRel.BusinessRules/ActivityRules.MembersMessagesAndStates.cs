@@ -151,9 +151,9 @@ namespace LorveRel.BusinessRules
         public IEnumerable<Post> GetActivityReplyMessageByParentId(int activityid, int parentid)
         {
             return from p in _dataContext.Posts
-                            where p.ParentId == parentid && p.ObjectType == (int)PostType.ActivityContainer && p.ObjectId == activityid & p.PostId != p.ParentId
-                            orderby p.CreateDateTime
-                            select p;
+                   where p.ParentId == parentid && p.ObjectType == (int)PostType.ActivityContainer && p.ObjectId == activityid & p.PostId != p.ParentId
+                   orderby p.CreateDateTime
+                   select p;
         }
 
         public void DeleteActivityTopicMessageAndReplys(int activityid, int parentid)

@@ -136,8 +136,8 @@ namespace LorveRel.BusinessRules
         {
             string curUId = UserRules.Instance.GetCurrentUserId();
             return from uc in m_DataContext.ClubMembers
-                         where uc.UserId == curUId && uc.ClubId == clubId
-                         select uc;
+                   where uc.UserId == curUId && uc.ClubId == clubId
+                   select uc;
         }
         /// <summary>
         /// 根据俱乐部ID和用户ID获取俱乐部的角色
@@ -240,34 +240,34 @@ namespace LorveRel.BusinessRules
                 clubId = 0;
             }
             return from tp in m_DataContext.Posts
-                       where tp.UserId == UserRules.Instance.GetCurrentUserId()
-                       && tp.ObjectId == clubId
-                       && tp.ObjectType == (int)ObjectTypeEnum.ClubPost
-                       orderby tp.CreateDateTime descending
-                       group tp by tp.ParentId into g
-                       join topic in m_DataContext.Posts on g.Key equals topic.PostId
-                       orderby g.Max(p => p.CreateDateTime) descending
-                       select new
-                       {
-                           replyCount = g.Count(),
-                           topicPosts = g,
-                           replyCountAndViewed = GetClubReplyCountAndViewed(topic.PostId, topic.Viewed.Value),
-                           lastPost = g.First(),
-                           topPost = topic,
-                           postTitle = topic.Title,
-                           postUrl = GetClubPostUrl(topic.PostId, topic.ObjectId),
-                           shortDate = GetShortDate(topic.CreateDateTime),
-                           author = topic.User.FullName,
-                           authorId = topic.UserId,
-                           authorUrl= ApiHelper.Instance.GetUserHomepageLink(topic.UserId),
-                           lastReplyTitle = g.First().Title,
-                           lastReplyUrl = GetClubPostUrl(g.First().PostId, topic.ObjectId),                           
-                           lastReplyDateTime = GetLongDateTime(g.First().CreateDateTime),
-                           lastReplyAuthor = g.First().User.FullName,    
-                           lastReplyAuthorId=g.First().UserId,
-                           lastReplyAuthorUrl= ApiHelper.Instance.GetUserHomepageLink(g.First().UserId)
-                           
-                       };
+                   where tp.UserId == UserRules.Instance.GetCurrentUserId()
+                   && tp.ObjectId == clubId
+                   && tp.ObjectType == (int)ObjectTypeEnum.ClubPost
+                   orderby tp.CreateDateTime descending
+                   group tp by tp.ParentId into g
+                   join topic in m_DataContext.Posts on g.Key equals topic.PostId
+                   orderby g.Max(p => p.CreateDateTime) descending
+                   select new
+                   {
+                       replyCount = g.Count(),
+                       topicPosts = g,
+                       replyCountAndViewed = GetClubReplyCountAndViewed(topic.PostId, topic.Viewed.Value),
+                       lastPost = g.First(),
+                       topPost = topic,
+                       postTitle = topic.Title,
+                       postUrl = GetClubPostUrl(topic.PostId, topic.ObjectId),
+                       shortDate = GetShortDate(topic.CreateDateTime),
+                       author = topic.User.FullName,
+                       authorId = topic.UserId,
+                       authorUrl= ApiHelper.Instance.GetUserHomepageLink(topic.UserId),
+                       lastReplyTitle = g.First().Title,
+                       lastReplyUrl = GetClubPostUrl(g.First().PostId, topic.ObjectId),                           
+                       lastReplyDateTime = GetLongDateTime(g.First().CreateDateTime),
+                       lastReplyAuthor = g.First().User.FullName,    
+                       lastReplyAuthorId=g.First().UserId,
+                       lastReplyAuthorUrl= ApiHelper.Instance.GetUserHomepageLink(g.First().UserId)
+                       
+                   };
             
 
         }
@@ -279,9 +279,9 @@ namespace LorveRel.BusinessRules
         public IEnumerable<Post> GetReplyPosts(int postId)
         {
             return from tp in m_DataContext.Posts
-                        where tp.ParentId == postId
-                        orderby tp.CreateDateTime descending
-                        select tp;
+                   where tp.ParentId == postId
+                   orderby tp.CreateDateTime descending
+                   select tp;
         }
         /// <summary>
         /// 得到回帖数和浏览数
@@ -583,10 +583,10 @@ namespace LorveRel.BusinessRules
                       where cm.UserId == userId&&(cm.ClubMemberTypeId==m_1LevelMemberTypeId||cm.ClubMemberTypeId==m_2LevelMemberTypeId)
                       select cm;
             return from cm in cms
-                    join c in m_DataContext.Clubs
-                    on cm.ClubId equals c.ClubId
-                    orderby cm.JoinDateTime descending
-                    select c;
+                   join c in m_DataContext.Clubs
+                   on cm.ClubId equals c.ClubId
+                   orderby cm.JoinDateTime descending
+                   select c;
         }
         /// <summary>
         /// 通过俱乐部的ID获取俱乐部的Head。
@@ -1042,9 +1042,9 @@ namespace LorveRel.BusinessRules
         public IEnumerable<Post> GetClubTopicMessage(int clubId)
         {
             return from p in m_DataContext.Posts
-                     where p.PostId == p.ParentId && p.ObjectType == (int)ObjectTypeEnum.ClubPost && p.ObjectId == clubId
-                     orderby p.CreateDateTime descending
-                     select p;
+                   where p.PostId == p.ParentId && p.ObjectType == (int)ObjectTypeEnum.ClubPost && p.ObjectId == clubId
+                   orderby p.CreateDateTime descending
+                   select p;
         }
         /// <summary>
         /// 根据俱乐部的ID和帖子的父ID号获取对应的帖子。
@@ -1055,9 +1055,9 @@ namespace LorveRel.BusinessRules
         public IEnumerable<Post> GetClubPostGroupsByParentId(int clubId,int parentId)
         {
             return from p in m_DataContext.Posts
-                     where p.ParentId == parentId && p.ObjectType == (int)ObjectTypeEnum.ClubPost && p.ObjectId == clubId
-                     orderby p.CreateDateTime ascending
-                     select p;
+                   where p.ParentId == parentId && p.ObjectType == (int)ObjectTypeEnum.ClubPost && p.ObjectId == clubId
+                   orderby p.CreateDateTime ascending
+                   select p;
         }
         /// <summary>
         /// 根据俱乐部的ID和帖子的父ID号获取对应的帖子分页。
@@ -1137,9 +1137,9 @@ namespace LorveRel.BusinessRules
         public IEnumerable<Post> GetClubReplyMessageByParentId(int clubId, int parentId)
         {
             return from tp in m_DataContext.Posts
-                    where tp.ParentId == parentId && tp.ObjectType == (int)ObjectTypeEnum.ClubPost && tp.ObjectId == clubId &tp.PostId !=tp.ParentId
-                    orderby tp.CreateDateTime ascending
-                    select tp;
+                   where tp.ParentId == parentId && tp.ObjectType == (int)ObjectTypeEnum.ClubPost && tp.ObjectId == clubId &tp.PostId !=tp.ParentId
+                   orderby tp.CreateDateTime ascending
+                   select tp;
         }
         /// <summary>
         /// 发送系统消息

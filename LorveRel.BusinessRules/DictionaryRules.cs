@@ -30,15 +30,15 @@ namespace LorveRel.BusinessRules
             // so objecttype must be non-null here, and trimming on both sides lets padded stored
             // values still match.
             return from dic in m_DataContext.Dictionaries
-                                           where dic.ObjectType.ToString().Trim() == objecttype.Trim()
-                                           select dic;
+                   where dic.ObjectType.ToString().Trim() == objecttype.Trim()
+                   select dic;
         }
 
         public IEnumerable<Technology> GetTechnologies(string technologytype)
         {
             return from tec in m_DataContext.Technologies
-                                               where tec.TechnologyType.ToString().Trim() == technologytype.Trim()
-                                               select tec;
+                   where tec.TechnologyType.ToString().Trim() == technologytype.Trim()
+                   select tec;
         }
 
         public string GetTechnologyValue(int technologyid)

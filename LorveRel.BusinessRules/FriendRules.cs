@@ -29,8 +29,8 @@ namespace LorveRel.BusinessRules
         public List<User> GetFriendsByUserId(string userId)
         {
             return (from f in m_DataContext.Friends
-                                where f.UserId == userId && f.IsAccepted == true
-                                select f.FriendUser).ToList();
+                    where f.UserId == userId && f.IsAccepted == true
+                    select f.FriendUser).ToList();
         }
 
         public List<User> GetCurrentUserFriends()
@@ -38,8 +38,8 @@ namespace LorveRel.BusinessRules
             string curUserId = Context.Get<UserRules>(UserRules.Instance).GetCurrentUserId();
 
             return (from f in m_DataContext.Friends
-                                where f.UserId == curUserId && f.IsAccepted == true
-                                select f.FriendUser).ToList();
+                    where f.UserId == curUserId && f.IsAccepted == true
+                    select f.FriendUser).ToList();
         }
 
         /// <summary>
@@ -68,8 +68,8 @@ namespace LorveRel.BusinessRules
             // The query is returned unexecuted and runs only when it is enumerated, against
             // whatever data context instance is current at that time.
             return from f in m_DataContext.Friends
-                       where f.UserId == curUserId && f.IsAccepted == true
-                       select f.FriendUser;
+                   where f.UserId == curUserId && f.IsAccepted == true
+                   select f.FriendUser;
         }
 
         public bool IsFriend(string userId, string friendId)

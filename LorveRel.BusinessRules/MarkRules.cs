@@ -37,7 +37,7 @@ namespace LorveRel.BusinessRules
         public IEnumerable<Mark> GetMarkLevel()
         {
             return from m in m_DataContext.Marks
-                         select m;
+                   select m;
         }
 
         public Mark GetMarkInfoByMarkId(int markId)

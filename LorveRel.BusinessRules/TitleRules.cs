@@ -48,7 +48,7 @@ namespace LorveRel.BusinessRules
         {
             // The query is deferred, so the database is read each time the result is enumerated.
             return from t in m_DataContext.Titles
-                                        select t;
+                   select t;
         }
 
         /// <summary>
